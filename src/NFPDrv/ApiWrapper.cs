@@ -1,0 +1,1200 @@
+using System;
+using System.Runtime.InteropServices;
+using Lorrerio.NFPDrv;
+
+namespace NFPDrv
+{
+    /// <summary>
+    /// Thin wrapper over the native driver. Every command method copies a managed struct into
+    /// unmanaged memory and passes that pointer, with the struct's marshaled size, to
+    /// Api.ndrv_ioctrl. It returns the driver's result unchanged unless a method says otherwise.
+    /// </summary>
+    public class ApiWrapper
+    {
+        /// <summary>
+        /// Passes 1 to the driver's init. Call this before opening a port, since the other methods
+        /// assume the driver is already initialised.
+        /// </summary>
+        public int init()
+        {
+            return Api.ndrv_init(1);
+        }
+
+        /// <summary>
+        /// The directory path is converted to the system ANSI code page before it reaches the
+        /// driver, so characters outside that code page do not reach it unchanged.
+        /// </summary>
+        public int enableLog(string dir)
+        {
+            return Api.ndrv_enable_log(Marshal.StringToHGlobalAnsi(dir));
+        }
+
+        public int disableLog()
+        {
+            return Api.ndrv_disable_log();
+        }
+
+        /// <summary>
+        /// Sends only the port name, baud rate and thread value as separate arguments.
+        /// openSerialPortEx passes the whole SerialPortParameters struct instead, so fields beyond
+        /// these three take effect only through that variant.
+        /// </summary>
+        public int openSerialPort(SerialPortParameters param)
+        {
+
+            return Api.ndrv_open_serial(Marshal.StringToHGlobalAnsi(param.com_name), param.BaudRate, param.Thread);
+        }
+
+        /// <summary>
+        /// Passes the full marshaled struct, so its field layout must match what the driver expects
+        /// byte for byte.
+        /// </summary>
+        public int openSerialPortEx(SerialPortParameters param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            return Api.ndrv_open_serial_ex(data);
+        }
+
+        /// <summary>
+        /// Same approach as openSerialPortEx: the whole TCPIPPortParameters layout is handed to the
+        /// driver.
+        /// </summary>
+        public int openTCPIPEx(TCPIPPortParameters param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            return Api.ndrv_open_tcpip_ex(data);
+        }
+
+        /// <summary>
+        /// Only host and port are passed, again as an ANSI string plus an integer.
+        /// </summary>
+        public int openTCPIP(TCPIPPortParameters param)
+        {
+            return Api.ndrv_open_tcpip(Marshal.StringToHGlobalAnsi(param.host), param.port);
+        }
+
+        /// <summary>
+        /// Collapses every non-zero driver result to 1, so callers see success or failure but not
+        /// the driver's own error code.
+        /// </summary>
+        public int close()
+        {
+            if (Api.ndrv_close() != 0)
+                return 1;
+            return 0;
+        }
+
+
+        /// <summary>
+        /// The length passed is msg.Length, which counts UTF-16 characters. It equals the ANSI byte
+        /// count only when every character converts to a single byte. A null msg throws at
+        /// msg.Length after the conversion has already run.
+        /// </summary>
+        public int logMsg(string msg)
+        {
+            // Any non-zero driver result becomes 1, as in close.
+            if (Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi(msg), msg.Length) != 0)
+                return 1;
+            return 0;
+        }
+
+        /// <summary>
+        /// Divides by 1000, rounding half up for non-negative input: 1499 gives 1 and 1500 gives 2.
+        /// For negative input the C# remainder is zero or negative, so it never reaches 500 and the
+        /// result keeps truncation toward zero: -1500 gives -1.
+        /// </summary>
+        public long RoundedDiv1000(long price)
+        {
+            long res = price / 1000;
+            // The comparison is >= 500, so an exact half rounds up.
+            if ((price % 1000) >= 500) res++;
+            return (res);
+        }
+
+        /// <summary>
+        /// Same rule with a divisor of 100: 249 gives 2 and 250 gives 3. Negative input truncates
+        /// toward zero, so -250 gives -2.
+        /// </summary>
+        public long RoundedDiv100(long price)
+        {
+            long res = price / 100;
+            if ((price % 100) >= 50) res++;
+            return (res);
+        }
+
+        //--------------------Receipt------------------------------
+        public int startReceipt(StartReceipt rcp, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(rcp));
+            Marshal.StructureToPtr(rcp, data, false);
+            return Api.ndrv_ioctrl(200, data, Marshal.SizeOf(rcp), flag);
+        }
+
+        /// <summary>
+        /// Sends code 200, the same code as startReceipt, so these two methods behave identically.
+        /// Only startReceiptOffline uses a different code.
+        /// </summary>
+        public int startReceiptOnline(StartReceipt rcp, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(rcp));
+            Marshal.StructureToPtr(rcp, data, false);
+            return Api.ndrv_ioctrl(200, data, Marshal.SizeOf(rcp), flag);
+        }
+
+        public int startReceiptOffline(StartReceipt rcp, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(rcp));
+            Marshal.StructureToPtr(rcp, data, false);
+            return Api.ndrv_ioctrl(219, data, Marshal.SizeOf(rcp), flag);
+        }
+
+        public int addItem(Item item, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(item));
+            Marshal.StructureToPtr(item, data, false);
+            return Api.ndrv_ioctrl(201, data, Marshal.SizeOf(item), flag);
+        }
+
+        public int endWithoutPaymentsMethod(EndReceipt endReceipt, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(endReceipt));
+            Marshal.StructureToPtr(endReceipt, data, false);
+            return Api.ndrv_ioctrl(202, data, Marshal.SizeOf(endReceipt), flag);
+        }
+
+        public int endWithPaymentsMethod1(EndReceiptWithPaymentMethods1 endReceipt, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(endReceipt));
+            Marshal.StructureToPtr(endReceipt, data, false);
+            return Api.ndrv_ioctrl(211, data, Marshal.SizeOf(endReceipt), flag);
+        }
+
+        public int endReceiptWithPaymentsMethod2(EndReceiptWithPaymentMethods2 endReceipt, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(endReceipt));
+            Marshal.StructureToPtr(endReceipt, data, false);
+            return Api.ndrv_ioctrl(213, data, Marshal.SizeOf(endReceipt), flag);
+        }
+
+        public int abort(AbortTransaction abort, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(abort));
+            Marshal.StructureToPtr(abort, data, false);
+            return Api.ndrv_ioctrl(203, data, Marshal.SizeOf(abort), flag);
+        }
+
+        public int addDiscountToTransaction(DiscountOrMarkupToTransaction discount, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(discount));
+            Marshal.StructureToPtr(discount, data, false);
+            return Api.ndrv_ioctrl(204, data, Marshal.SizeOf(discount), flag);
+        }
+
+        public int addDiscountToPTU(DiscountOrMarkupToPTU discount, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(discount));
+            Marshal.StructureToPtr(discount, data, false);
+            return Api.ndrv_ioctrl(205, data, Marshal.SizeOf(discount), flag);
+        }
+
+        public int addDiscountToSubtotal(DiscountOrMarkupToSubtotal discount, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(discount));
+            Marshal.StructureToPtr(discount, data, false);
+            return Api.ndrv_ioctrl(206, data, Marshal.SizeOf(discount), flag);
+        }
+
+        public int addBailInReceiptLine(BailInReceiptLine bail, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
+            Marshal.StructureToPtr(bail, data, false);
+            return Api.ndrv_ioctrl(217, data, Marshal.SizeOf(bail), flag);
+        }
+
+        public int addBailIn(BailIn bail, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
+            Marshal.StructureToPtr(bail, data, false);
+            return Api.ndrv_ioctrl(207, data, Marshal.SizeOf(bail), flag);
+        }
+
+        public int addBailOut(BailOut bail, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
+            Marshal.StructureToPtr(bail, data, false);
+            return Api.ndrv_ioctrl(209, data, Marshal.SizeOf(bail), flag);
+        }
+
+        public int addBailInStorno(BailInStorno bail, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
+            Marshal.StructureToPtr(bail, data, false);
+            return Api.ndrv_ioctrl(208, data, Marshal.SizeOf(bail), flag);
+        }
+
+        public int addBailOutStorno(BailOutStorno bail, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
+            Marshal.StructureToPtr(bail, data, false);
+            return Api.ndrv_ioctrl(210, data, Marshal.SizeOf(bail), flag);
+        }
+
+        public int addPayment(Payment payment, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(payment));
+            Marshal.StructureToPtr(payment, data, false);
+            return Api.ndrv_ioctrl(212, data, Marshal.SizeOf(payment), flag);
+        }
+
+        public int prepayment(Prepayment prepayment, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(prepayment));
+            Marshal.StructureToPtr(prepayment, data, false);
+            return Api.ndrv_ioctrl(216, data, Marshal.SizeOf(prepayment), flag);
+        }
+
+        //--------------------Invoice------------------------------
+        public int startInvoice(StartInvoice start, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(start));
+            Marshal.StructureToPtr(start, data, false);
+            return Api.ndrv_ioctrl(300, data, Marshal.SizeOf(start), flag);
+        }
+
+        /// <summary>
+        /// Sends code 300, the same code as startInvoice. The distinct code belongs to
+        /// startInvoiceOnline.
+        /// </summary>
+        public int startInvoiceOffline(StartInvoice start, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(start));
+            Marshal.StructureToPtr(start, data, false);
+            return Api.ndrv_ioctrl(300, data, Marshal.SizeOf(start), flag);
+        }
+
+        public int startInvoiceOnline(StartInvoice start, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(start));
+            Marshal.StructureToPtr(start, data, false);
+            return Api.ndrv_ioctrl(308, data, Marshal.SizeOf(start), flag);
+        }
+
+        public int invoiceItem(Item item, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(item));
+            Marshal.StructureToPtr(item, data, false);
+            return Api.ndrv_ioctrl(301, data, Marshal.SizeOf(item), flag);
+        }
+
+        public int invoiceOptions(InvoiceOptions options, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(options));
+            Marshal.StructureToPtr(options, data, false);
+            return Api.ndrv_ioctrl(303, data, Marshal.SizeOf(options), flag);
+        }
+
+        public int endInvoice(EndInvoice end, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(end));
+            Marshal.StructureToPtr(end, data, false);
+            return Api.ndrv_ioctrl(302, data, Marshal.SizeOf(end), flag);
+        }
+
+        public int endInvoiceWithOptions(EndReceipt endReceipt, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(endReceipt));
+            Marshal.StructureToPtr(endReceipt, data, false);
+            return Api.ndrv_ioctrl(306, data, Marshal.SizeOf(endReceipt), flag);
+        }
+
+        public int endInvoiceWithOptionsPaymentMethods(EndReceiptWithPaymentMethods1 endReceipt, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(endReceipt));
+            Marshal.StructureToPtr(endReceipt, data, false);
+            // The last argument is always 0 here, so the flag parameter has no effect on this
+            // call.
+            return Api.ndrv_ioctrl(307, data, Marshal.SizeOf(endReceipt), 0);
+        }
+
+        //--------------------Device------------------------------
+        public int openDrawer(int flag)
+        {
+            return Api.ndrv_ioctrl(400, IntPtr.Zero, 0, flag);
+        }
+
+        public int displayControl(DisplayCONTROL display, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(display));
+            Marshal.StructureToPtr(display, data, false);
+            return Api.ndrv_ioctrl(401, data, Marshal.SizeOf(display), flag);
+        }
+
+        //--------------------Cashier------------------------------
+        public int cashierLogin(Cashier cashier, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(cashier));
+            Marshal.StructureToPtr(cashier, data, false);
+            return Api.ndrv_ioctrl(500, data, Marshal.SizeOf(cashier), flag);
+        }
+
+        public int cashierLogoff(Cashier cashier, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(cashier));
+            Marshal.StructureToPtr(cashier, data, false);
+            return Api.ndrv_ioctrl(501, data, Marshal.SizeOf(cashier), flag);
+        }
+
+        //--------------------Reports------------------------------
+        public int dailyReport(DailyReport report, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(report));
+            Marshal.StructureToPtr(report, data, false);
+            return Api.ndrv_ioctrl(100, data, Marshal.SizeOf(report), flag);
+        }
+
+        public int periodicReportByDate(PeriodicReport report, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(report));
+            Marshal.StructureToPtr(report, data, false);
+            return Api.ndrv_ioctrl(103, data, Marshal.SizeOf(report), flag);
+        }
+
+        public int periodicReportByNumber(PeriodicReport report, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(report));
+            Marshal.StructureToPtr(report, data, false);
+            return Api.ndrv_ioctrl(104, data, Marshal.SizeOf(report), flag);
+        }
+
+        //--------------------Status------------------------------
+        public int checkDLE(ref DLEStatus dle)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(dle));
+            Marshal.StructureToPtr(dle, data, false);
+            Api.ndrv_ioctrl(2, IntPtr.Zero, 0, 0);
+            // The length argument here is 1, not the struct size. PtrToStructure still reads the
+            // full DLEStatus layout back from the buffer.
+            if (Api.ndrv_ioctrl(3, data, 1, 0) == 0)
+            {
+                dle = (DLEStatus)Marshal.PtrToStructure(data, typeof(DLEStatus));
+                return 0;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Same two-call pattern as checkDLE, but the full struct size is passed as the length.
+        /// </summary>
+        public int checkDLE2(ref DLE2Status dle2)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(dle2));
+            Marshal.StructureToPtr(dle2, data, false);
+            Api.ndrv_ioctrl(30, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl(31, data, Marshal.SizeOf(dle2), 0) == 0)
+            {
+                dle2 = (DLE2Status)Marshal.PtrToStructure(data, typeof(DLE2Status));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int checkENQ(ref ENQStatus enq)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(enq));
+            Marshal.StructureToPtr(enq, data, false);
+            Api.ndrv_ioctrl(4, IntPtr.Zero, 0, 0);
+            // As in checkDLE, the length passed is 1 rather than the struct size.
+            if (Api.ndrv_ioctrl(5, data, 1, 0) == 0)
+            {
+                enq = (ENQStatus)Marshal.PtrToStructure(data, typeof(ENQStatus));
+                return 0;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// The totalizersMode value is wrapped in a TotalizersMode struct and sent first. The
+        /// results of that call and of the call after it are ignored, so a rejected mode shows up
+        /// only through the final read.
+        /// </summary>
+        public int checkStatus(ref ReadSTATUS status, int totalizersMode)
+        {
+            TotalizersMode mode = new TotalizersMode();
+            mode.mode = totalizersMode;
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(mode));
+            Marshal.StructureToPtr(mode, data, false);
+            Api.ndrv_ioctrl(25, data, Marshal.SizeOf(mode), 0);
+            Api.ndrv_ioctrl(26, IntPtr.Zero, 0, 0);
+            // This buffer is allocated but not filled from the caller's status, so on success
+            // every field of status comes from what the driver wrote.
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(status));
+            if (Api.ndrv_ioctrl(27, data2, Marshal.SizeOf(status), 0) == 0)
+            {
+                status = (ReadSTATUS)Marshal.PtrToStructure(data2, typeof(ReadSTATUS));
+                return 0;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Same as checkStatus but without the mode step. The output buffer likewise starts with no
+        /// copy of the caller's struct.
+        /// </summary>
+        public int checkStatusP(ref ReadSTATUS status)
+        {
+            Api.ndrv_ioctrl(8, IntPtr.Zero, 0, 0);
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(status));
+            if (Api.ndrv_ioctrl(9, data, Marshal.SizeOf(status), 0) == 0)
+            {
+                status = (ReadSTATUS)Marshal.PtrToStructure(data, typeof(ReadSTATUS));
+                return 0;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// The buffer is allocated without being filled from info, so on success all of info comes
+        /// from the driver.
+        /// </summary>
+        public int readRepositoryInfo(ref RepositoryINFO info)
+        {
+            Api.ndrv_ioctrl(20, IntPtr.Zero, 0, 0);
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            if (Api.ndrv_ioctrl(21, data, Marshal.SizeOf(info), 0) == 0)
+            {
+                info = (RepositoryINFO)Marshal.PtrToStructure(data, typeof(RepositoryINFO));
+                return 0;
+            }
+            return -1;
+        }
+
+        //--------------------Cash------------------------------
+        public int cashIn(CashInOut cash, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(cash));
+            Marshal.StructureToPtr(cash, data, false);
+            return Api.ndrv_ioctrl(112, data, Marshal.SizeOf(cash), flag);
+        }
+
+        public int cashOut(CashInOut cash, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(cash));
+            Marshal.StructureToPtr(cash, data, false);
+            return Api.ndrv_ioctrl(113, data, Marshal.SizeOf(cash), flag);
+        }
+
+        //--------------------Non-fiscal printout------------------------------
+        public int startNonfiscalPrintout(NonFiscalPrintout printout, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(printout));
+            Marshal.StructureToPtr(printout, data, false);
+            return Api.ndrv_ioctrl(600, data, Marshal.SizeOf(printout), flag);
+        }
+
+        public int addLineNonfiscalPrintout(NonFiscalPrintout printout, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(printout));
+            Marshal.StructureToPtr(printout, data, false);
+            return Api.ndrv_ioctrl(601, data, Marshal.SizeOf(printout), flag);
+        }
+
+        public int endNonfiscalPrintout(NonFiscalPrintout printout, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(printout));
+            Marshal.StructureToPtr(printout, data, false);
+            return Api.ndrv_ioctrl(602, data, Marshal.SizeOf(printout), flag);
+        }
+
+        public int endPrint(PrintEnd end, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(end));
+            Marshal.StructureToPtr(end, data, false);
+            return Api.ndrv_ioctrl(700, data, Marshal.SizeOf(end), flag);
+        }
+
+        public int changeReportWithPayments2(ChangeReport2 change, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(change));
+            Marshal.StructureToPtr(change, data, false);
+            return Api.ndrv_ioctrl(111, data, Marshal.SizeOf(change), flag);
+        }
+
+        public int changeReportWithPayments(ChangeReport change, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(change));
+            Marshal.StructureToPtr(change, data, false);
+            return Api.ndrv_ioctrl(102, data, Marshal.SizeOf(change), flag);
+        }
+
+        public int changeReportWithoutPayments(ChangeReport change, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(change));
+            Marshal.StructureToPtr(change, data, false);
+            return Api.ndrv_ioctrl(101, data, Marshal.SizeOf(change), flag);
+        }
+
+        public int cashState(CashState report, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(report));
+            Marshal.StructureToPtr(report, data, false);
+            // The last argument is always 0, so the flag parameter does not reach the driver.
+            return Api.ndrv_ioctrl(108, data, Marshal.SizeOf(report), 0);
+        }
+
+        public int printoutFromPM(PrintoutFromPM printout, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(printout));
+            Marshal.StructureToPtr(printout, data, false);
+            return Api.ndrv_ioctrl(109, data, Marshal.SizeOf(printout), flag);
+        }
+
+        public int reportOfEntriesInFMBytDate(FiscalMemory fiscal, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(fiscal));
+            Marshal.StructureToPtr(fiscal, data, false);
+            return Api.ndrv_ioctrl(105, data, Marshal.SizeOf(fiscal), flag);
+        }
+
+        public int reportOfEntriesInFMByNr(FiscalMemory fiscal, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(fiscal));
+            Marshal.StructureToPtr(fiscal, data, false);
+            return Api.ndrv_ioctrl(106, data, Marshal.SizeOf(fiscal), flag);
+        }
+
+        public int printourDataJPK(JPK jpk, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(jpk));
+            Marshal.StructureToPtr(jpk, data, false);
+            return Api.ndrv_ioctrl(110, data, Marshal.SizeOf(jpk), flag);
+        }
+
+        public int receiptComplete(ReceiptComplete receipt, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(receipt));
+            Marshal.StructureToPtr(receipt, data, false);
+            return Api.ndrv_ioctrl(214, data, Marshal.SizeOf(receipt), flag);
+        }
+
+        public int invoiceComplete(InvoiceComplete invoice, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(invoice));
+            Marshal.StructureToPtr(invoice, data, false);
+            return Api.ndrv_ioctrl(304, data, Marshal.SizeOf(invoice), flag);
+        }
+
+        //--------------------Errors------------------------------
+        public int setErrorsControl(ref ErrorsControl control, int flag)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(control));
+            Marshal.StructureToPtr(control, data, false);
+            int result = Api.ndrv_ioctrl(402, data, Marshal.SizeOf(control), flag);
+            // Only in modes 2 and 3 is control read back from the same buffer. In other modes the
+            // ref argument is never updated.
+            if (control.mode == 2 || control.mode == 3)
+            {
+                result = Api.ndrv_ioctrl(403, data, Marshal.SizeOf(control), 0);
+                // This read-back happens whatever the second call returned, so control can be
+                // overwritten even when result is non-zero.
+                control = (ErrorsControl)Marshal.PtrToStructure(data, typeof(ErrorsControl));
+            }
+            return result;
+        }
+
+        public int getLastError(ref ReadERROR error)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(error));
+            Marshal.StructureToPtr(error, data, false);
+            Api.ndrv_ioctrl(10, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl(11, data, Marshal.SizeOf(error), 0) == 0)
+            {
+                error = (ReadERROR)Marshal.PtrToStructure(data, typeof(ReadERROR));
+                return 0;
+            }
+            return -1;
+        }
+
+        //--------------------Configuration------------------------------
+        public int programBMP(IMG img)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(img));
+            Marshal.StructureToPtr(img, data, false);
+            Api.ndrv_ioctrl(33, data, Marshal.SizeOf(img), 0);
+            Api.ndrv_ioctrl(34, data, Marshal.SizeOf(img), 0);
+            Api.ndrv_ioctrl(35, data, Marshal.SizeOf(img), 0);
+            Api.ndrv_ioctrl(36, data, Marshal.SizeOf(img), 0);
+            // A fresh IMG carrying only bmpPath is used for the check, so every other field the
+            // driver returns comes from the device rather than from img.
+            IMG check = new IMG();
+            check.bmpPath = img.bmpPath;
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(check));
+            Marshal.StructureToPtr(check, data2, false);
+            Api.ndrv_ioctrl(37, data2, Marshal.SizeOf(check), 0);
+            check = (IMG)Marshal.PtrToStructure(data2, typeof(IMG));
+            // Any crc difference, including one caused by an earlier step failing, returns -1.
+            // Matching crcs return 0 even if one of the earlier calls reported an error.
+            if (check.crc != img.crc)
+                return -1;
+            return 0;
+        }
+
+        public int sendConfigParam(ConfigParam param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            return Api.ndrv_ioctrl(38, data, Marshal.SizeOf(param), 0);
+        }
+
+        public int sendBuyerID(BuyerID param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            return Api.ndrv_ioctrl(41, data, Marshal.SizeOf(param), 0);
+        }
+
+        //--------------------Device info------------------------------
+        public int readDeviceInfoVersion4(InfoType info, ref DeviceFMInfoVersion4 readInfo)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            // The caller's readInfo is copied in so the driver starts from its current field
+            // values. It is replaced only when the read returns 0.
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
+            Marshal.StructureToPtr(readInfo, data2, false);
+            if (Api.ndrv_ioctrl(43, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            {
+                readInfo = (DeviceFMInfoVersion4)Marshal.PtrToStructure(data2, typeof(DeviceFMInfoVersion4));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int readDeviceGeneralInfo(InfoType info, ref DeviceGeneralInfo readInfo)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
+            Marshal.StructureToPtr(readInfo, data2, false);
+            if (Api.ndrv_ioctrl(53, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            {
+                readInfo = (DeviceGeneralInfo)Marshal.PtrToStructure(data2, typeof(DeviceGeneralInfo));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int readDetailedForFMInfo(InfoType info, ref DetailedForFMInfo readInfo)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
+            Marshal.StructureToPtr(readInfo, data2, false);
+            if (Api.ndrv_ioctrl(54, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            {
+                readInfo = (DetailedForFMInfo)Marshal.PtrToStructure(data2, typeof(DetailedForFMInfo));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int readDetailedAboutPower(InfoType info, ref DetailedAboutPower readInfo)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
+            Marshal.StructureToPtr(readInfo, data2, false);
+            if (Api.ndrv_ioctrl(55, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            {
+                readInfo = (DetailedAboutPower)Marshal.PtrToStructure(data2, typeof(DetailedAboutPower));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int readPrintoutStatusInfo(InfoType info, ref PrintoutStatusInfo readInfo)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
+            Marshal.StructureToPtr(readInfo, data2, false);
+            if (Api.ndrv_ioctrl(56, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            {
+                readInfo = (PrintoutStatusInfo)Marshal.PtrToStructure(data2, typeof(PrintoutStatusInfo));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int readDrawerState(InfoType info, ref DrawerState readInfo)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
+            Marshal.StructureToPtr(readInfo, data2, false);
+            if (Api.ndrv_ioctrl(57, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            {
+                readInfo = (DrawerState)Marshal.PtrToStructure(data2, typeof(DrawerState));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int readCacheInfo(InfoType info, ref CacheInfo readInfo)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
+            Marshal.StructureToPtr(readInfo, data2, false);
+            if (Api.ndrv_ioctrl(58, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            {
+                readInfo = (CacheInfo)Marshal.PtrToStructure(data2, typeof(CacheInfo));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int readStateOfGoodsBase(InfoType info, ref StateOfGoodsBase readInfo)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
+            Marshal.StructureToPtr(readInfo, data2, false);
+            if (Api.ndrv_ioctrl(59, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            {
+                readInfo = (StateOfGoodsBase)Marshal.PtrToStructure(data2, typeof(StateOfGoodsBase));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int readDeviceFMInfoVersion3(InfoType info, ref DeviceFMInfoVersion3 readInfo)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
+            Marshal.StructureToPtr(readInfo, data2, false);
+            if (Api.ndrv_ioctrl(61, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            {
+                readInfo = (DeviceFMInfoVersion3)Marshal.PtrToStructure(data2, typeof(DeviceFMInfoVersion3));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int readDeviceFMInfoVersion2(InfoType info, ref DeviceFMInfoVersion2 readInfo)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
+            Marshal.StructureToPtr(readInfo, data2, false);
+            if (Api.ndrv_ioctrl(60, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            {
+                readInfo = (DeviceFMInfoVersion2)Marshal.PtrToStructure(data2, typeof(DeviceFMInfoVersion2));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int readPowerSupplyInfo(InfoType info, ref PowerSupplyInfo readInfo)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
+            Marshal.StructureToPtr(readInfo, data2, false);
+            if (Api.ndrv_ioctrl(62, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            {
+                readInfo = (PowerSupplyInfo)Marshal.PtrToStructure(data2, typeof(PowerSupplyInfo));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int readFiscalizationInfo(InfoType info, ref FiscalizationInfo readInfo)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
+            Marshal.StructureToPtr(readInfo, data2, false);
+            if (Api.ndrv_ioctrl(64, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            {
+                readInfo = (FiscalizationInfo)Marshal.PtrToStructure(data2, typeof(FiscalizationInfo));
+                return 0;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Both calls use the same buffer, so the second call sees whatever the first one left in
+        /// it, not necessarily the caller's original values.
+        /// </summary>
+        public int readServerInfo(ref ServerInfo info)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(65, data, Marshal.SizeOf(info), 0);
+            if (Api.ndrv_ioctrl(66, data, Marshal.SizeOf(info), 0) == 0)
+            {
+                info = (ServerInfo)Marshal.PtrToStructure(data, typeof(ServerInfo));
+                return 0;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// The first call carries no buffer and its result is ignored. Success depends only on the
+        /// read that follows.
+        /// </summary>
+        public int readUSBConfig(ref USBConfig readConfig)
+        {
+            Api.ndrv_ioctrl(68, IntPtr.Zero, 0, 0);
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(readConfig));
+            Marshal.StructureToPtr(readConfig, data, false);
+            if (Api.ndrv_ioctrl(69, data, Marshal.SizeOf(readConfig), 0) == 0)
+            {
+                readConfig = (USBConfig)Marshal.PtrToStructure(data, typeof(USBConfig));
+                return 0;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Maps any non-zero driver result to -1, losing the specific code. currencyChange,
+        /// recountPrintMode, displayMenu, paperEjection and printDatabaseControl do the same.
+        /// </summary>
+        public int sendUsbConfig(USBConfig config)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(config));
+            Marshal.StructureToPtr(config, data, false);
+            if (Api.ndrv_ioctrl(67, data, Marshal.SizeOf(config), 0) == 0)
+                return 0;
+            return -1;
+        }
+
+        public int currencyChange(CurrencyChange currency)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(currency));
+            Marshal.StructureToPtr(currency, data, false);
+            if (Api.ndrv_ioctrl(70, data, Marshal.SizeOf(currency), 0) == 0)
+                return 0;
+            return -1;
+        }
+
+        /// <summary>
+        /// Takes the same CurrencyChange struct as currencyChange but sends a different code, so
+        /// the struct layout has to suit both commands.
+        /// </summary>
+        public int recountPrintMode(CurrencyChange currency)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(currency));
+            Marshal.StructureToPtr(currency, data, false);
+            if (Api.ndrv_ioctrl(76, data, Marshal.SizeOf(currency), 0) == 0)
+                return 0;
+            return -1;
+        }
+
+        /// <summary>
+        /// Setup and read share one buffer, as in readServerInfo. Only the second call's result
+        /// counts.
+        /// </summary>
+        public int readSalePossibility(ref SalePossibility readInfo)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
+            Marshal.StructureToPtr(readInfo, data, false);
+            Api.ndrv_ioctrl(73, data, Marshal.SizeOf(readInfo), 0);
+            if (Api.ndrv_ioctrl(74, data, Marshal.SizeOf(readInfo), 0) == 0)
+            {
+                readInfo = (SalePossibility)Marshal.PtrToStructure(data, typeof(SalePossibility));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int displayMenu()
+        {
+            if (Api.ndrv_ioctrl(75, IntPtr.Zero, 0, 0) == 0)
+                return 0;
+            return -1;
+        }
+
+        public int paperEjection(PaperEjection data)
+        {
+            IntPtr buffer = Marshal.AllocHGlobal(Marshal.SizeOf(data));
+            Marshal.StructureToPtr(data, buffer, false);
+            if (Api.ndrv_ioctrl(80, buffer, Marshal.SizeOf(data), 0) == 0)
+                return 0;
+            return -1;
+        }
+
+        public int readServiceLock(ref ServiceLock info)
+        {
+            Api.ndrv_ioctrl(77, IntPtr.Zero, 0, 0);
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            if (Api.ndrv_ioctrl(78, data, Marshal.SizeOf(info), 0) == 0)
+            {
+                info = (ServiceLock)Marshal.PtrToStructure(data, typeof(ServiceLock));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int readLastEreceiptStatus(ref EreceiptStatus readStatus)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(readStatus));
+            Marshal.StructureToPtr(readStatus, data, false);
+            Api.ndrv_ioctrl(71, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl(72, data, Marshal.SizeOf(readStatus), 0) == 0)
+            {
+                readStatus = (EreceiptStatus)Marshal.PtrToStructure(data, typeof(EreceiptStatus));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int printDatabaseControl(DatabaseControl data)
+        {
+            IntPtr buffer = Marshal.AllocHGlobal(Marshal.SizeOf(data));
+            Marshal.StructureToPtr(data, buffer, false);
+            if (Api.ndrv_ioctrl(79, buffer, Marshal.SizeOf(data), 0) == 0)
+                return 0;
+            return -1;
+        }
+
+        //--------------------Fiscal memory------------------------------
+        public int setStartEndEVentNr(FiscalMemoryRecords info)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            if (Api.ndrv_ioctrl(45, data, Marshal.SizeOf(info), 0) == 0)
+                return 0;
+            return -1;
+        }
+
+        public int setStartEndEVentDate(FiscalMemoryRecords info)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            if (Api.ndrv_ioctrl(44, data, Marshal.SizeOf(info), 0) == 0)
+                return 0;
+            return -1;
+        }
+
+        /// <summary>
+        /// Reads one record after a bufferless call whose result is ignored. readRecord keeps its
+        /// old value when the read fails.
+        /// </summary>
+        public int readFMRecord(ref FMReadRecord readRecord)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(readRecord));
+            Marshal.StructureToPtr(readRecord, data, false);
+            Api.ndrv_ioctrl(46, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl(47, data, Marshal.SizeOf(readRecord), 0) == 0)
+            {
+                readRecord = (FMReadRecord)Marshal.PtrToStructure(data, typeof(FMReadRecord));
+                return 0;
+            }
+            return -1;
+        }
+
+        public int readPMInfo(ref PM info)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
+            Marshal.StructureToPtr(info, data, false);
+            Api.ndrv_ioctrl(16, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl(17, data, Marshal.SizeOf(info), 0) == 0)
+            {
+                info = (PM)Marshal.PtrToStructure(data, typeof(PM));
+                return 0;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// The request and the result use separate buffers: the request goes out with code 48, and
+        /// only code 49's result decides success. jpk itself is never written back.
+        /// </summary>
+        public int readJPKDoc(JPKDocRequest jpk, ref JPKDocRead jpkRead)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(jpk));
+            Marshal.StructureToPtr(jpk, data, false);
+            IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(jpkRead));
+            Marshal.StructureToPtr(jpkRead, data2, false);
+            Api.ndrv_ioctrl(48, data, Marshal.SizeOf(jpk), 0);
+            if (Api.ndrv_ioctrl(49, data2, Marshal.SizeOf(jpkRead), 0) == 0)
+            {
+                jpkRead = (JPKDocRead)Marshal.PtrToStructure(data2, typeof(JPKDocRead));
+                return 0;
+            }
+            return -1;
+        }
+
+        //--------------------E-receipt------------------------------
+        public int sendEReceiptID(EReceipt param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            return Api.ndrv_ioctrl(218, data, Marshal.SizeOf(param), 0);
+        }
+
+        public int sendEReceiptCfg(EReceiptCfg param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            return Api.ndrv_ioctrl(50, data, Marshal.SizeOf(param), 0);
+        }
+
+        /// <summary>
+        /// Uses the same EReceiptCfg layout as sendEReceiptCfg but a different code.
+        /// </summary>
+        public int sendExtendedEReceiptCfg(EReceiptCfg param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            return Api.ndrv_ioctrl(63, data, Marshal.SizeOf(param), 0);
+        }
+
+        /// <summary>
+        /// The setup call receives the caller's param and its result is ignored. The same buffer is
+        /// then read back, and param changes only on a zero result.
+        /// </summary>
+        public int readEReceiptCfg(ref EReceiptCfg param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            Api.ndrv_ioctrl(51, data, Marshal.SizeOf(param), 0);
+            if (Api.ndrv_ioctrl(52, data, Marshal.SizeOf(param), 0) == 0)
+            {
+                param = (EReceiptCfg)Marshal.PtrToStructure(data, typeof(EReceiptCfg));
+                return 0;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// ServerInfo is shared with readServerInfo, so a value read there can be sent back here
+        /// unchanged.
+        /// </summary>
+        public int setServerAddress(ServerInfo param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            return Api.ndrv_ioctrl(81, data, Marshal.SizeOf(param), 0);
+        }
+
+        public int eDocumentCertProgramming(EDocumentCert param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            return Api.ndrv_ioctrl(82, data, Marshal.SizeOf(param), 0);
+        }
+
+        public int mfHubSettings(MfHUBSettings param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            return Api.ndrv_ioctrl(83, data, Marshal.SizeOf(param), 0);
+        }
+
+        public int readMfHubSettings(ref MfHUBSettings settings)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(settings));
+            Marshal.StructureToPtr(settings, data, false);
+            Api.ndrv_ioctrl(84, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl(85, data, Marshal.SizeOf(settings), 0) == 0)
+            {
+                settings = (MfHUBSettings)Marshal.PtrToStructure(data, typeof(MfHUBSettings));
+                return 0;
+            }
+            return -1;
+        }
+
+        //--------------------E-document------------------------------
+        public int readEDocumentData(ref EDocument param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            // This setup call sits outside the try block, so an exception thrown by it still
+            // reaches the caller.
+            Api.ndrv_ioctrl(86, data, Marshal.SizeOf(param), 0);
+            try
+            {
+                if (Api.ndrv_ioctrl(87, data, Marshal.SizeOf(param), 0) == 0)
+                {
+                    param = (EDocument)Marshal.PtrToStructure(data, typeof(EDocument));
+                    return 0;
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.ToString());
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// The setup call passes the caller's param and its result is ignored. The read into the
+        /// same buffer then decides the return value.
+        /// </summary>
+        public int readEDocumentBaseInfo(ref EDocumentBaseInfo param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            Api.ndrv_ioctrl(88, data, Marshal.SizeOf(param), 0);
+            if (Api.ndrv_ioctrl(89, data, Marshal.SizeOf(param), 0) == 0)
+            {
+                param = (EDocumentBaseInfo)Marshal.PtrToStructure(data, typeof(EDocumentBaseInfo));
+                return 0;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Takes the same EDocumentBaseInfo layout that readEDocumentBaseInfo fills, so a struct
+        /// read there can be passed here to select the entry.
+        /// </summary>
+        public int removeEDocumentFromBase(EDocumentBaseInfo param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            return Api.ndrv_ioctrl(90, data, Marshal.SizeOf(param), 0);
+        }
+
+        public int setEDocumentVisualizationParams(EDocumentVisualization param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            return Api.ndrv_ioctrl(91, data, Marshal.SizeOf(param), 0);
+        }
+
+        /// <summary>
+        /// A bufferless call whose result is ignored, then a read whose zero result alone updates
+        /// param.
+        /// </summary>
+        public int readEDocumentVisualizationParams(ref EDocumentVisualization param)
+        {
+            IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
+            Marshal.StructureToPtr(param, data, false);
+            Api.ndrv_ioctrl(92, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl(93, data, Marshal.SizeOf(param), 0) == 0)
+            {
+                param = (EDocumentVisualization)Marshal.PtrToStructure(data, typeof(EDocumentVisualization));
+                return 0;
+            }
+            return -1;
+        }
+    }
+}
