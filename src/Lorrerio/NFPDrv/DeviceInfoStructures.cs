@@ -142,6 +142,11 @@ namespace Lorrerio.NFPDrv
 
     public struct DiscountOrMarkupToPTU
     {
+        public enum DiscountTypeEnum
+        {
+            discountToPTUAmount = 2,
+            markupToPTUAmount = 4
+        }
         public int PTUNumber;
         public int discountType;
         public int discountNumber;
@@ -200,6 +205,31 @@ namespace Lorrerio.NFPDrv
 
     public struct EDocument
     {
+        public enum ModeEnum
+        {
+            normal = 0,
+            getNextPart = 1,
+            getProtocolHeader = 2
+        }
+        public enum SearchingTypeEnum
+        {
+            searchByTypeNumber
+        }
+        public enum DataTypeEnum
+        {
+            xmlBasic,
+            bmpFrame
+        }
+        public enum StatusEnum
+        {
+            noData = 0,
+            sendingData = 1,
+            enofData = 2,
+            dataInProgress = 3,
+            inavalidParameter = 4,
+            invalidState = 5,
+            error = 6
+        }
         public int mode;
         public int searchingType;
         public int number;
@@ -219,6 +249,18 @@ namespace Lorrerio.NFPDrv
 
     public struct EDocumentBaseInfo
     {
+        public enum ModeEnum
+        {
+            configurationParameters
+        }
+        public enum ProtocolEnum
+        {
+            lorrerio
+        }
+        public enum StatusEnum
+        {
+            noData
+        }
         public int mode;
         public int protocol;
         public int status;
@@ -228,6 +270,10 @@ namespace Lorrerio.NFPDrv
 
     public struct EDocumentCert
     {
+        public enum CertTypeEnum
+        {
+            setKey
+        }
         public int certType;
         public int totalDataSize;
         public int dataOffset;
@@ -256,6 +302,22 @@ namespace Lorrerio.NFPDrv
 
     public struct EReceipt
     {
+        public enum TypeEnum
+        {
+            receiptData
+        }
+        public enum FlagProtocol
+        {
+            protocolEnable = 1
+        }
+        public enum ProtocolEnum
+        {
+            lorrerioProtocol
+        }
+        public enum ModeEnum
+        {
+            sendDocumentOnline
+        }
         /// <summary>
         /// 101 chars fits 100 characters plus the terminator.
         /// </summary>
@@ -268,8 +330,18 @@ namespace Lorrerio.NFPDrv
         public int mode;
     }
 
+    public enum EReceiptDocumentFlags
+    {
+        daySummarySalesReceipt = 1
+    }
+
     public struct EReceiptCfg
     {
+        public enum TypeKEnum
+        {
+            typeKTransmissionParametersEx = 2,
+            typeKSettingsDocumentTypesAllowed = 3
+        }
         public int typeK;
         /// <summary>
         /// The field name is kept as written; the 201-char buffer holds up to 200 characters.

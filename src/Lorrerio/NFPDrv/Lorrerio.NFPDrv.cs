@@ -154,6 +154,10 @@ namespace Lorrerio.NFPDrv
     /// </summary>
     public struct Cashier
     {
+        public enum ActionEnum
+        {
+            presenceOn = 1
+        }
         public int action;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 33)]
         public string cashier;
@@ -266,6 +270,14 @@ namespace Lorrerio.NFPDrv
     /// </summary>
     public struct ChangeReport2
     {
+        public enum PaymentTypeEnum
+        {
+            payment,
+            cheque,
+            bon,
+            clearing,
+            credit
+        }
         public int bailInCount;
         public int bailOutCount;
         /// <summary>
@@ -605,6 +617,10 @@ namespace Lorrerio.NFPDrv
     /// </summary>
     public struct CurrencyChange
     {
+        public enum PrintoutMode
+        {
+            doNotPrint = 1
+        }
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 3)]
         public string year;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 3)]

@@ -172,6 +172,10 @@ namespace Lorrerio.NFPDrv
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
     public struct JPKDocRead
     {
+        public enum StateEnum
+        {
+            noData = 0
+        }
         public int status;
         public int docType;
         public int size;
@@ -195,6 +199,25 @@ namespace Lorrerio.NFPDrv
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
     public struct JPKDocRequest
     {
+        public enum ContentEnum
+        {
+            header = 0
+        }
+        public enum DocTypeEnum
+        {
+            ignored = 0,
+            fiscalReport = 1,
+            receipt = 2,
+            receiptAbort = 4,
+            invoice = 8,
+            invoiceAbort = 16,
+            dailyReport = 32,
+            nonFiscalPrintout = 64,
+            event_ = 128,
+            image = 256,
+            printoutCopy = 512,
+            allTypes = 2047
+        }
         public int state;
         public long JPK_ID;
         public int IDZ;
@@ -204,6 +227,10 @@ namespace Lorrerio.NFPDrv
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
     public struct LastError
     {
+        public enum ErrorFromDeviceEnum
+        {
+            archiveFromEndTransAlreadyRead = 1
+        }
         public int errorCodeFromDevice;
         public int errorCodeFromDriver;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 100)]
@@ -238,6 +265,10 @@ namespace Lorrerio.NFPDrv
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
     public struct NonFiscalPrintout
     {
+        public enum ProtocolEnum
+        {
+            lorrerioProtocol
+        }
         public int printOutNumber;
         public int headerNumber;
         public int lineNumber;
@@ -329,6 +360,10 @@ namespace Lorrerio.NFPDrv
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
     public struct Packet
     {
+        public enum FlagIsCRC
+        {
+            crcEnabled = 1
+        }
         /// <summary>
         /// The send buffer holds at most 1023 characters and the read buffer at most 4095.
         /// </summary>
@@ -347,6 +382,12 @@ namespace Lorrerio.NFPDrv
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
     public struct Payment
     {
+        public enum PaymentMethodEnum
+        {
+            Card = 1,
+            Cheque = 2,
+            Bon = 3
+        }
         public int action;
         public int paymentMethod;
         public long value;
@@ -399,6 +440,10 @@ namespace Lorrerio.NFPDrv
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
     public struct Prepayment
     {
+        public enum ActionEnum
+        {
+            StornoSettlement = 3
+        }
         public int action;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 61)]
         public string itemName;
@@ -415,6 +460,14 @@ namespace Lorrerio.NFPDrv
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
     public struct PrintoutFromPM
     {
+        public enum TypeEnum
+        {
+            receipts
+        }
+        public enum PrintoutFilterEnum
+        {
+            sales
+        }
         public int type;
         public int printoutFilter;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 20)]
@@ -651,6 +704,10 @@ namespace Lorrerio.NFPDrv
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
     public struct USBConfig
     {
+        public enum ActionEnum
+        {
+            paramSaveChangesAfterVerification
+        }
         public int action;
         /// <summary>
         /// A SizeConst of 4 leaves 3 usable characters after the terminator slot.
@@ -681,6 +738,14 @@ namespace Lorrerio.NFPDrv
         public string name;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 10)]
         public string version;
+    }
+    public enum Flag
+    {
+        enabled = 1
+    }
+    public enum EDocumentTypesFlags
+    {
+        dayReport = 1
     }
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
     public struct MfHUBSettings

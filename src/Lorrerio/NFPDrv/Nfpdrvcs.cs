@@ -738,6 +738,10 @@ namespace Lorrerio.NFPDrv
 	/// </summary>
 	public struct ErrorsControl
 	{
+		public enum ModeEnum
+		{
+			setAllErrors = 1
+		}
 		// Tryb pracy metód przesłanych przez kasę                                                     
 		public int mode;  
 		
