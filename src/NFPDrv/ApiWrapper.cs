@@ -374,9 +374,8 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(dle));
             Marshal.StructureToPtr(dle, data, false);
             Api.ndrv_ioctrl(2, IntPtr.Zero, 0, 0);
-            // The length argument here is 1, not the struct size. PtrToStructure still reads the
-            // full DLEStatus layout back from the buffer.
-            if (Api.ndrv_ioctrl(3, data, 1, 0) == 0)
+            // The length is the struct size, so the driver fills the whole DLEStatus read back.
+            if (Api.ndrv_ioctrl(3, data, Marshal.SizeOf(dle), 0) == 0)
             {
                 dle = (DLEStatus)Marshal.PtrToStructure(data, typeof(DLEStatus));
                 return 0;
@@ -385,7 +384,7 @@ namespace NFPDrv
         }
 
         /// <summary>
-        /// Same two-call pattern as checkDLE, but the full struct size is passed as the length.
+        /// Same two-call pattern as checkDLE, with the full struct size passed as the length.
         /// </summary>
         public int checkDLE2(ref DLE2Status dle2)
         {
@@ -405,8 +404,8 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(enq));
             Marshal.StructureToPtr(enq, data, false);
             Api.ndrv_ioctrl(4, IntPtr.Zero, 0, 0);
-            // As in checkDLE, the length passed is 1 rather than the struct size.
-            if (Api.ndrv_ioctrl(5, data, 1, 0) == 0)
+            // As in checkDLE, the length passed is the struct size.
+            if (Api.ndrv_ioctrl(5, data, Marshal.SizeOf(enq), 0) == 0)
             {
                 enq = (ENQStatus)Marshal.PtrToStructure(data, typeof(ENQStatus));
                 return 0;
@@ -625,6 +624,8 @@ namespace NFPDrv
             Api.ndrv_ioctrl(34, data, Marshal.SizeOf(img), 0);
             Api.ndrv_ioctrl(35, data, Marshal.SizeOf(img), 0);
             Api.ndrv_ioctrl(36, data, Marshal.SizeOf(img), 0);
+            // The printer writes the kept image's crc into the buffer, so img is read back from it.
+            img = (IMG)Marshal.PtrToStructure(data, typeof(IMG));
             // A fresh IMG carrying only bmpPath is used for the check, so every other field the
             // driver returns comes from the device rather than from img.
             IMG check = new IMG();

@@ -347,12 +347,11 @@ namespace Lorrerio.NFPDrv
             int size1 = Marshal.SizeOf(data);
             IntPtr ptr1 = Marshal.AllocHGlobal(size1);
 
-            // The request is copied to unmanaged memory once, before the loop. Both ioctls read
-            // the same buffer.
-            Marshal.StructureToPtr(data, ptr1, false);
-
             do
             {
+                // The request, with the mode the last part set, is copied to unmanaged memory
+                // before each ioctl 86. Both ioctls read the same buffer.
+                Marshal.StructureToPtr(data, ptr1, false);
                 Api.ndrv_ioctrl(86, ptr1, Marshal.SizeOf(data), 0);
 
                 // Only a zero result from ioctl 87 means the status in the buffer is valid. Any
