@@ -482,15 +482,20 @@ static int add_payment(const Payment *p)
     return 0;
 }
 
+static int print_end(void);
+
 static int abort_doc(void)
 {
     if (doc == D_RECEIPT || doc == D_INVOICE) {
         sb_add(&cur, "ANULOWANY");
         print_doc(&cur, doc == D_RECEIPT ? T_RECEIPT_ABORT : T_INVOICE_ABORT);
         last_trans_ok = 0;
-    } else if (doc == D_NONFISCAL || doc == D_TAIL) {
+    } else if (doc == D_NONFISCAL) {
         sb_add(&cur, "PRZERWANY");
-        print_doc(&cur, doc == D_TAIL ? T_RECEIPT : T_NONFISCAL);
+        print_doc(&cur, T_NONFISCAL);
+    } else if (doc == D_TAIL) {
+        sb_add(&cur, "PRZERWANY");
+        return print_end();
     }
     doc = D_NONE;
     return 0;
@@ -901,8 +906,10 @@ static int edoc_request(const EDocument *e)
     if (e->number < 0 || e->number >= npm || pm[e->number].removed) return 0;
     sb b = { 0 };
     if (e->dataType == 0) xml(&b, e->number);
-    else if (e->dataType == 1) b64(&b, (const unsigned char *)pm[e->number].text, strlen(pm[e->number].text));
-    else return dev_fail(E_PARAM, "Invalid e-document data type %d", e->dataType);
+    else if (e->dataType == 1) {
+        b64(&b, (const unsigned char *)pm[e->number].text, strlen(pm[e->number].text));
+        log_line("bitmap frame of document %d sent as its printed text in base64: the stand-in draws no pixels", e->number);
+    } else return dev_fail(E_PARAM, "Invalid e-document data type %d", e->dataType);
     edoc_buf = b.s;
     edoc_len = (int)b.n;
     edoc_found = 1;
@@ -1484,6 +1491,7 @@ int ndrv_ioctrl(int id, void *data, int len, int flags)
 {
     int r;
     if (!inited) r = drv_fail(E_NOINIT, "Driver not initialised");
+    /* the last error (10, 11) is the driver's own, so it can be read without a port */
     else if (!port_open && id != 10 && id != 11) r = drv_fail(E_NOPORT, "Port not open");
     else r = command(id, data, len);
     if (!is_status(id)) {
