@@ -176,6 +176,14 @@ public class DeviceTests
         Assert.Equal(0, Printer.Api.readEReceiptCfg(ref cfg));
         Assert.Equal(1, cfg.format);
         Assert.Equal(0, Printer.Lib.testERceiptCfg());
+        EReceiptCfg own = new EReceiptCfg();
+        own.typeK = 5;
+        own.addres = "https://ereceipt.example/own";
+        Assert.Equal(0, Printer.Api.sendEReceiptCfg(own));
+        EReceiptCfg ownRead = new EReceiptCfg();
+        ownRead.typeK = 5;
+        Assert.Equal(0, Printer.Api.readEReceiptCfg(ref ownRead));
+        Assert.Equal("https://ereceipt.example/own", ownRead.addres);
 
         ServerInfo server = new ServerInfo();
         server.type = 1;

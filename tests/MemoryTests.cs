@@ -184,14 +184,16 @@ public class MemoryTests
         Assert.Equal(0, Printer.Lib.testReadEDocumentData());
 
         Assert.Equal(0, Printer.Lib.testSetEDocumentVisualizationParams());
+        Assert.Equal(0, Printer.Lib.testReadEDocumentVisualizationParams());
         EDocumentVisualization visualization = new EDocumentVisualization();
         Assert.Equal(0, Printer.Api.readEDocumentVisualizationParams(ref visualization));
         Assert.Equal(2, visualization.filter);
         Assert.Equal(0, Printer.Lib.testSetEDocumentMfHubSettings());
+        Assert.Equal(0, Printer.Lib.testReadEDocumentMfHubSettings());
         MfHUBSettings hub = new MfHUBSettings();
         Assert.Equal(0, Printer.Api.readMfHubSettings(ref hub));
         Assert.Equal("https://address.com", hub.address);
-        Assert.Equal(0, Printer.Api.eDocumentCertProgramming(new EDocumentCert { totalDataSize = 1024, dataOffset = 10, data = "Dane tutaj" }));
+        Assert.Equal(0, Printer.Lib.testEDocumentCertProgramming());
         Assert.Equal(-1, Printer.Api.eDocumentCertProgramming(new EDocumentCert { totalDataSize = 4, dataOffset = 0, data = "Dane tutaj" }));
     }
 
@@ -201,6 +203,7 @@ public class MemoryTests
         Printer.Open();
         Assert.Equal(0, Printer.Lib.testRCP());
         long id = LastDocument();
+        Assert.Equal(0, Printer.Lib.testReadEDocumentBaseInfo());
         EDocumentBaseInfo before = Base();
         Assert.Equal(id, before.JPKID);
         Assert.Equal(0, Printer.Api.removeEDocumentFromBase(new EDocumentBaseInfo { JPKID = (int)id }));
