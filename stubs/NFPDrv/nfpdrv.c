@@ -50,14 +50,12 @@ static sb cur;
 static i64 cur_rate[7], cur_items, cur_cash;
 static int cur_payments;
 static char cur_ereceipt[101], pending_buyer[17];
-static InvoiceOptions cur_opt;
-static int cur_has_opt;
 
 /* the printer's counters and settings */
 static int rates[7], nrates, totalizers_mode, drawer_open;
 static i64 last_rcp[7], last_inv[7], day_rate[7], drawer_cash;
-static int receipts, invoices, day_receipts, daily_reports, ptu_changes, currency_changes;
-static int docs_printed, lines_printed, bytes_printed, last_doc_number;
+static int receipts, day_receipts, daily_reports;
+static int lines_printed, bytes_printed, last_doc_number;
 static char currency[4] = "PLN";
 static int ereceipt_status, ereceipt_number, recount_mode, ecfg_asked, server_asked;
 static ErrorsControl errors_control;
@@ -225,7 +223,6 @@ static void print_doc(sb *b, int type)
     pm[npm].removed = 0;
     pm[npm].text = strdup(b->s ? b->s : "");
     last_doc_number = npm++;
-    docs_printed++;
     bytes_printed += (int)b->n;
     for (size_t i = 0; i < b->n; i++)
         lines_printed += b->s[i] == '\n';
@@ -262,13 +259,20 @@ static void rates_text(sb *b, const i64 *totals)
 
 /* ------------------------------------------------------------------ documents */
 
+static int goods_index(const char *name, size_t size)
+{
+    int g = 0;
+    while (g < ngoods && strncmp(goods[g].name, name, size)) g++;
+    return g;
+}
+
 static int start_doc(int kind, const char *title)
 {
     if (doc != D_NONE) return dev_fail(E_OPEN, "A document is already open");
     doc = kind;
     memset(cur_rate, 0, sizeof cur_rate);
     cur_items = cur_cash = 0;
-    cur_payments = cur_has_opt = 0;
+    cur_payments = 0;
     cur_ereceipt[0] = 0;
     head(&cur, title);
     if (kind == D_RECEIPT && pending_buyer[0]) {
@@ -309,9 +313,7 @@ static int add_item(const Item *it)
     if (it->fItemDescription && !EMPTY(it->itemDescription)) sb_add(&cur, "  %.*s", F(it->itemDescription));
     cur_rate[r] += it->brutto;
     cur_items += it->brutto;
-    int g = 0;
-    while (g < ngoods && strncmp(goods[g].name, it->name, sizeof it->name)) g++;
-    if (g == ngoods && ngoods < (int)(sizeof goods / sizeof goods[0])) {
+    if (goods_index(it->name, sizeof it->name) == ngoods && ngoods < (int)(sizeof goods / sizeof goods[0])) {
         SET(goods[ngoods].name, "%.*s", F(it->name));
         goods[ngoods++].rate = 'A' + r;
     }
@@ -347,7 +349,7 @@ static void spread(i64 change)
 
 static int discount_all(int type, i64 value, const char *name, size_t size)
 {
-    if (doc != D_RECEIPT) return need_doc(D_RECEIPT);
+    if (need_doc(D_RECEIPT)) return -1;
     i64 change;
     const char *label;
     if (change_of(type, cur_total(), value, &change, &label)) return -1;
@@ -358,7 +360,7 @@ static int discount_all(int type, i64 value, const char *name, size_t size)
 
 static int discount_ptu(const DiscountOrMarkupToPTU *d)
 {
-    if (doc != D_RECEIPT) return need_doc(D_RECEIPT);
+    if (need_doc(D_RECEIPT)) return -1;
     if (d->PTUNumber < 0 || d->PTUNumber > 6) return dev_fail(E_RATE, "Invalid VAT rate number %d", d->PTUNumber);
     i64 change;
     const char *label;
@@ -370,7 +372,7 @@ static int discount_ptu(const DiscountOrMarkupToPTU *d)
 
 static int bail(const BailIn *b, const char *label)
 {
-    if (doc != D_RECEIPT) return need_doc(D_RECEIPT);
+    if (need_doc(D_RECEIPT)) return -1;
     sb_add(&cur, "%s nr %d  %.*s  %s", label, b->conteinerNumber, F(b->qtty), money(b->amount));
     return 0;
 }
@@ -378,7 +380,7 @@ static int bail(const BailIn *b, const char *label)
 static int prepayment(const Prepayment *p)
 {
     static const char *labels[] = { "Zaliczka", "Rozliczenie zaliczki", "Storno zaliczki", "Storno rozliczenia zaliczki" };
-    if (doc != D_RECEIPT) return need_doc(D_RECEIPT);
+    if (need_doc(D_RECEIPT)) return -1;
     int r = rate_index(p->ptu, sizeof p->ptu);
     if (r < 0) return dev_fail(E_RATE, "Invalid VAT rate '%.*s'", F(p->ptu));
     if (p->action < 0 || p->action > 3) return dev_fail(E_PARAM, "Invalid prepayment action %d", p->action);
@@ -391,6 +393,15 @@ static int prepayment(const Prepayment *p)
 static void keep_cashier(const char *name, size_t size)
 {
     if (size && name[0]) sb_add(&cur, "Kasjer: %.*s", (int)strnlen(name, size), name);
+}
+
+static int print_end(void)
+{
+    if (doc != D_TAIL) return dev_fail(E_NODOC, "No receipt printout is open");
+    doc = D_NONE;
+    print_doc(&cur, T_RECEIPT);
+    if (ereceipt_status) ereceipt_number = last_doc_number;
+    return 0;
 }
 
 /* ends the fiscal part of a receipt; tail leaves the printout open for more lines until 700 */
@@ -407,18 +418,13 @@ static void end_receipt(i64 cash, int tail)
     ereceipt_status = cur_ereceipt[0] != 0;
     if (ereceipt_status) sb_add(&cur, "e-paragon: %s", cur_ereceipt);
     last_doc_ok = last_trans_ok = 1;
-    if (tail) {
-        doc = D_TAIL;
-        return;
-    }
-    doc = D_NONE;
-    print_doc(&cur, T_RECEIPT);
-    if (ereceipt_status) ereceipt_number = last_doc_number;
+    doc = D_TAIL;
+    if (!tail) print_end();
 }
 
 static int end_plain(const EndReceipt *e, int tail)
 {
-    if (doc != D_RECEIPT) return need_doc(D_RECEIPT);
+    if (need_doc(D_RECEIPT)) return -1;
     if (e->total != cur_items) {
         last_doc_ok = 0;
         return dev_fail(E_TOTAL, "Total %s differs from the items' sum %s", money(e->total), money(cur_items));
@@ -447,7 +453,7 @@ static void payments1(const EndReceiptWithPaymentMethods1 *e)
 
 static int end_payments1(const EndReceiptWithPaymentMethods1 *e, int tail)
 {
-    if (doc != D_RECEIPT) return need_doc(D_RECEIPT);
+    if (need_doc(D_RECEIPT)) return -1;
     if (e->discount && discount_all(e->DiscountType, e->discount, "", 0)) return -1;
     payments1(e);
     end_receipt((e->fCash ? e->cash : 0) - (e->fRest ? e->rest : 0), tail);
@@ -456,7 +462,7 @@ static int end_payments1(const EndReceiptWithPaymentMethods1 *e, int tail)
 
 static int end_payments2(const EndReceiptWithPaymentMethods2 *e, int tail)
 {
-    if (doc != D_RECEIPT) return need_doc(D_RECEIPT);
+    if (need_doc(D_RECEIPT)) return -1;
     if (e->discount && discount_all(e->discountType, e->discount, "", 0)) return -1;
     for (int i = 0; !cur_payments && i < e->paymentMethodsCount && i < 16; i++)
         sb_add(&cur, "%.*s %s", F(e->paymentMethodName[i]), money(e->paymentMethod[i]));
@@ -475,14 +481,12 @@ static int end_payments2(const EndReceiptWithPaymentMethods2 *e, int tail)
 
 static int add_payment(const Payment *p)
 {
-    if (doc != D_RECEIPT) return need_doc(D_RECEIPT);
+    if (need_doc(D_RECEIPT)) return -1;
     sb_add(&cur, "Platnosc %.*s %s", F(p->name), money(p->value));
     cur_payments++;
     if (p->paymentMethod == 0) cur_cash += p->value;
     return 0;
 }
-
-static int print_end(void);
 
 static int abort_doc(void)
 {
@@ -518,9 +522,7 @@ static int start_invoice(const StartInvoice *s, const char *title)
 
 static int invoice_options(const InvoiceOptions *o)
 {
-    if (doc != D_INVOICE) return need_doc(D_INVOICE);
-    cur_opt = *o;
-    cur_has_opt = 1;
+    if (need_doc(D_INVOICE)) return -1;
     if (!EMPTY(o->saleDateYear)) sb_add(&cur, "Data sprzedazy: 20%.*s-%.*s-%.*s", F(o->saleDateYear), F(o->saleDateMonth), F(o->saleDateDay));
     if (!EMPTY(o->buyerName)) sb_add(&cur, "Nabywca: %.*s", F(o->buyerName));
     if (!EMPTY(o->paymentDeadline)) sb_add(&cur, "Termin platnosci: %.*s", F(o->paymentDeadline));
@@ -536,7 +538,6 @@ static void end_invoice(i64 cash)
     rates_text(&cur, cur_rate);
     memcpy(last_inv, cur_rate, sizeof last_inv);
     for (int r = 0; r < 7; r++) day_rate[r] += cur_rate[r];
-    invoices++;
     drawer_cash += cash;
     last_doc_ok = last_trans_ok = 1;
     doc = D_NONE;
@@ -545,7 +546,7 @@ static void end_invoice(i64 cash)
 
 static int end_invoice_plain(const EndInvoice *e)
 {
-    if (doc != D_INVOICE) return need_doc(D_INVOICE);
+    if (need_doc(D_INVOICE)) return -1;
     sb_add(&cur, "Do zaplaty %s", money(e->total));
     if (!EMPTY(e->paid)) sb_add(&cur, "%.*s %s", F(e->paid), money(e->payment));
     for (int i = 0; i < 3 && i < e->numberOfLinesFooter; i++) sb_add(&cur, "%.*s", F(e->line[i]));
@@ -558,7 +559,7 @@ static int end_invoice_plain(const EndInvoice *e)
 
 static int end_invoice_opt(const EndReceipt *e)
 {
-    if (doc != D_INVOICE) return need_doc(D_INVOICE);
+    if (need_doc(D_INVOICE)) return -1;
     sb_add(&cur, "Do zaplaty %s", money(e->total));
     sb_add(&cur, "Zaplacono %s", money(e->value));
     keep_cashier(e->cashierName, sizeof e->cashierName);
@@ -568,7 +569,7 @@ static int end_invoice_opt(const EndReceipt *e)
 
 static int end_invoice_payments(const EndReceiptWithPaymentMethods1 *e)
 {
-    if (doc != D_INVOICE) return need_doc(D_INVOICE);
+    if (need_doc(D_INVOICE)) return -1;
     payments1(e);
     end_invoice((e->fCash ? e->cash : 0) - (e->fRest ? e->rest : 0));
     return 0;
@@ -593,22 +594,13 @@ static int nonfiscal_line(const NonFiscalPrintout *n)
 
 static int nonfiscal_end(const NonFiscalPrintout *n)
 {
-    if (doc != D_NONFISCAL) return need_doc(D_NONFISCAL);
+    if (need_doc(D_NONFISCAL)) return -1;
     for (int i = 0; i < 3 && i < n->additionalLineNumber; i++) sb_add(&cur, "%.*s", F(n->additionalLine[i]));
     if (n->isSystemNumber) sb_add(&cur, "Nr systemowy: %.*s", F(n->systemNumber));
     if (n->isEDocumentSendMode) sb_add(&cur, "e-dokument: protokol %d tryb %d", n->protocol, n->eDocumentSendMode);
     doc = D_NONE;
     last_doc_ok = 1;
     print_doc(&cur, T_NONFISCAL);
-    return 0;
-}
-
-static int print_end(void)
-{
-    if (doc != D_TAIL) return dev_fail(E_NODOC, "No receipt printout is open");
-    doc = D_NONE;
-    print_doc(&cur, T_RECEIPT);
-    if (ereceipt_status) ereceipt_number = last_doc_number;
     return 0;
 }
 
@@ -948,7 +940,7 @@ static void fill_dle2(DLE2Status *d)
 {
     memset(d, 0, sizeof *d);
     d->lastError = err_dev ? err_dev : err_drv;
-    d->lastPrintoutNr = docs_printed;
+    d->lastPrintoutNr = npm;
     d->lastReceiptNr = receipts;
     d->lastCommandError = !last_cmd_ok;
     d->transactionMode = doc != D_NONE;
@@ -998,6 +990,15 @@ static const char *last_fm_date(int type)
     return "";
 }
 
+/* the counts DetailedForFMInfo and DeviceFMInfoVersion2 share */
+#define FM_COUNTS(r)                                                                              \
+    (r).FMSize = (r).maxNumberOfRecords = FM_MAX;                                                 \
+    (r).numberOfRecords = nfm;                                                                    \
+    (r).numberOfDailyReports = count_fm(1);                                                       \
+    (r).numberOfPTUChanges = count_fm(4);                                                         \
+    (r).numberOfCurrencyChanges = count_fm(11);                                                   \
+    SET((r).currentCurrencyName, "%s", currency)
+
 /* the reads that follow 42, each answering the kind of information asked */
 static int device_info(int id, void *data, int len)
 {
@@ -1015,25 +1016,17 @@ static int device_info(int id, void *data, int len)
         r.fiscalMemorySize = FM_MAX;
         return reply(data, len, &r, sizeof r);
     }
-    case 54: case 60: {
+    case 54: {
+        DetailedForFMInfo r = { 0 };
+        FM_COUNTS(r);
+        return reply(data, len, &r, sizeof r);
+    }
+    case 60: {
         DeviceFMInfoVersion2 r = { 0 };
-        r.FMSize = r.maxNumberOfRecords = FM_MAX;
-        r.numberOfRecords = nfm;
-        r.numberOfDailyReports = count_fm(1);
-        r.numberOfPTUChanges = count_fm(4);
-        r.numberOfCurrencyChanges = count_fm(11);
-        SET(r.currentCurrencyName, "%s", currency);
+        FM_COUNTS(r);
         SET(r.lastDailyReportDate, "%s", last_fm_date(1));
         SET(r.lastFMRecordDate, "%s", last_fm_date(0));
-        if (id == 60) return reply(data, len, &r, sizeof r);
-        DetailedForFMInfo d = { 0 };
-        d.FMSize = d.maxNumberOfRecords = FM_MAX;
-        d.numberOfRecords = r.numberOfRecords;
-        d.numberOfDailyReports = r.numberOfDailyReports;
-        d.numberOfPTUChanges = r.numberOfPTUChanges;
-        d.numberOfCurrencyChanges = r.numberOfCurrencyChanges;
-        SET(d.currentCurrencyName, "%s", currency);
-        return reply(data, len, &d, sizeof d);
+        return reply(data, len, &r, sizeof r);
     }
     case 55: {
         DetailedAboutPower r = { { 0 } };
@@ -1090,7 +1083,6 @@ static int set_ptu(const PTU *p)
     if (p->numberOfRates < 1 || p->numberOfRates > 7) return dev_fail(E_PARAM, "Invalid number of rates %d", p->numberOfRates);
     nrates = p->numberOfRates;
     memcpy(rates, p->rate, sizeof rates);
-    ptu_changes++;
     sb b = { 0 };
     char text[200];
     int n = SET(text, "Stawki PTU:");
@@ -1160,7 +1152,6 @@ static int change_currency(const CurrencyChange *c)
         return dev_fail(E_DATE, "Invalid date or time 20%s-%s-%s %s:%s:%s", y, m, d, h, mi, s);
     if (EMPTY(c->currencyName)) return dev_fail(E_PARAM, "No currency name");
     SET(currency, "%.*s", F(c->currencyName));
-    currency_changes++;
     char text[120];
     SET(text, "Zmiana waluty na %s kurs %.*s od 20%s-%s-%s %s:%s", currency, F(c->exchangeRate), y, m, d, h[0] ? h : "00", mi[0] ? mi : "00");
     fm_add(11, "%s", text);
@@ -1171,9 +1162,8 @@ static int sale_possible(void)
 {
     int r = rate_index(sale_req.PTU, sizeof sale_req.PTU);
     if (r < 0 || r >= nrates) return 0;
-    for (int g = 0; g < ngoods; g++)
-        if (!strncmp(goods[g].name, sale_req.itemName, sizeof sale_req.itemName)) return goods[g].rate == 'A' + r;
-    return 1;
+    int g = goods_index(sale_req.itemName, sizeof sale_req.itemName);
+    return g == ngoods || goods[g].rate == 'A' + r;
 }
 
 static void print_goods(const DatabaseControl *c)
@@ -1236,13 +1226,13 @@ static int command(int id, void *data, int len)
     case 216: { NEED(Prepayment) return prepayment(p); }
     case 217: {
         NEED(BailInReceiptLine)
-        if (doc != D_RECEIPT) return need_doc(D_RECEIPT);
+        if (need_doc(D_RECEIPT)) return -1;
         sb_add(&cur, "Kaucja typ %d nr %d  %.*s x %s = %s", p->bailType, p->number, F(p->qtty), money(p->price), money(p->value));
         return 0;
     }
     case 218: {
         NEED(EReceipt)
-        if (doc != D_RECEIPT) return need_doc(D_RECEIPT);
+        if (need_doc(D_RECEIPT)) return -1;
         SET(cur_ereceipt, "%.*s", F(p->data));
         return 0;
     }
