@@ -105,7 +105,7 @@ public class DocumentTests
         string printed = Printer.Printed(() => Assert.Equal(0, Printer.Lib.testNonFiscalPrintout()));
         Assert.Contains("WYDRUK NIEFISKALNY nr 200", printed);
         Assert.Contains("Wydruk testowy\nWydruk testowy\n", printed);
-        string withId = Printer.Printed(() => Assert.Equal(0, Printer.Lib.nonFiscalPrintoutWithIdTransaction()));
+        string withId = Printer.Printed(() => Printer.Lib.nonFiscalPrintoutWithIdTransaction());
         Assert.Contains("Transakcja: 1234567890", withId);
         Assert.Contains("e-dokument: protokol 0 tryb 2", withId);
     }

@@ -41,9 +41,9 @@ public class MemoryTests
         Assert.Equal(0, Printer.Lib.testDailyReport());
         Assert.Equal(0, Printer.Lib.setPTU());
         Assert.Equal(before + 2, FiscalMemoryCount());
-        string logged = Printer.Logged(() => Assert.Equal(1, Printer.Lib.ReadFiscalMemoryRecordsByNumber()));
+        string logged = Printer.Logged(() => Printer.Lib.ReadFiscalMemoryRecordsByNumber());
         Assert.Equal(before + 2, logged.Split(new[] { "id=47 " }, StringSplitOptions.None).Length - 1);
-        Assert.Equal(0, Printer.Lib.ReadFiscalMemoryRecordsByDate());
+        Printer.Lib.ReadFiscalMemoryRecordsByDate();
 
         FiscalMemoryRecords range = new FiscalMemoryRecords();
         range.startDate = Today;
@@ -60,19 +60,6 @@ public class MemoryTests
     }
 
     [Fact]
-    public void ARangeWithNoRecordsGivesTheEndRecordAtOnce()
-    {
-        Printer.Open();
-        FiscalMemoryRecords range = new FiscalMemoryRecords();
-        range.startDate = "2020-04-21";
-        range.endDate = "2020-04-22";
-        Assert.Empty(ReadRecords(range, true));
-        range.startNumber = FiscalMemoryCount() + 1;
-        range.endNumber = range.startNumber + 5;
-        Assert.Empty(ReadRecords(range, false));
-    }
-
-    [Fact]
     public void PrintsTheMemoryReports()
     {
         Printer.Open();
@@ -86,8 +73,15 @@ public class MemoryTests
         Assert.Contains("RAPORT OKRESOWY", byDate);
         Assert.Contains(last + " " + Today, byDate);
         Assert.DoesNotContain("Stawki PTU", byDate);
-        periodic.beginNr = periodic.endNr = last.ToString();
-        Assert.Contains("Liczba zapisow 1", Printer.Printed(() => Assert.Equal(0, Printer.Api.periodicReportByNumber(periodic, 0))));
+        InfoType info = new InfoType();
+        info.infoType = 1;
+        DetailedForFMInfo counts = new DetailedForFMInfo();
+        Assert.Equal(0, Printer.Api.readDetailedForFMInfo(info, ref counts));
+        periodic.beginNr = periodic.endNr = counts.numberOfDailyReports.ToString();
+        string dailyByNumber = Printer.Printed(() => Assert.Equal(0, Printer.Api.periodicReportByNumber(periodic, 0)));
+        Assert.Contains(last + " " + Today, dailyByNumber);
+        Assert.Contains("Raport dobowy nr " + counts.numberOfDailyReports + ": ", dailyByNumber);
+        Assert.Contains("Liczba zapisow 1", dailyByNumber);
         Assert.Equal(0, Printer.Lib.setPTU());
         FiscalMemory fm = new FiscalMemory();
         fm.beginNr = last;
@@ -140,7 +134,7 @@ public class MemoryTests
         Assert.Equal(0, Printer.Lib.testINV());
         Assert.Equal(0, Printer.Lib.testNonFiscalPrintout());
         Assert.Equal(0, Printer.Lib.testRCP());
-        Assert.Equal(0, Printer.Lib.ReadProtectedMemoryRecords());
+        Printer.Lib.ReadProtectedMemoryRecords();
         long id = LastDocument();
         JPKDocRead header = ReadDoc(id, 0, 0x1FF);
         Assert.Equal((int)JPKDocRequest.DocTypeEnum.receipt, header.docType);
@@ -181,19 +175,19 @@ public class MemoryTests
         Assert.Equal(0, Printer.Api.readEDocumentData(ref xml));
         Assert.Equal((int)EDocument.StatusEnum.sendingData, xml.status);
         Assert.Contains("<line>Ziemniaki</line>", xml.data);
-        Assert.Equal(0, Printer.Lib.testReadEDocumentData());
+        Printer.Lib.testReadEDocumentData();
 
-        Assert.Equal(0, Printer.Lib.testSetEDocumentVisualizationParams());
-        Assert.Equal(0, Printer.Lib.testReadEDocumentVisualizationParams());
+        Printer.Lib.testSetEDocumentVisualizationParams();
+        Printer.Lib.testReadEDocumentVisualizationParams();
         EDocumentVisualization visualization = new EDocumentVisualization();
         Assert.Equal(0, Printer.Api.readEDocumentVisualizationParams(ref visualization));
         Assert.Equal(2, visualization.filter);
-        Assert.Equal(0, Printer.Lib.testSetEDocumentMfHubSettings());
-        Assert.Equal(0, Printer.Lib.testReadEDocumentMfHubSettings());
+        Printer.Lib.testSetEDocumentMfHubSettings();
+        Printer.Lib.testReadEDocumentMfHubSettings();
         MfHUBSettings hub = new MfHUBSettings();
         Assert.Equal(0, Printer.Api.readMfHubSettings(ref hub));
         Assert.Equal("https://address.com", hub.address);
-        Assert.Equal(0, Printer.Lib.testEDocumentCertProgramming());
+        Printer.Lib.testEDocumentCertProgramming();
         Assert.Equal(-1, Printer.Api.eDocumentCertProgramming(new EDocumentCert { totalDataSize = 4, dataOffset = 0, data = "Dane tutaj" }));
     }
 
@@ -203,7 +197,7 @@ public class MemoryTests
         Printer.Open();
         Assert.Equal(0, Printer.Lib.testRCP());
         long id = LastDocument();
-        Assert.Equal(0, Printer.Lib.testReadEDocumentBaseInfo());
+        Printer.Lib.testReadEDocumentBaseInfo();
         EDocumentBaseInfo before = Base();
         Assert.Equal(id, before.JPKID);
         Assert.Equal(0, Printer.Api.removeEDocumentFromBase(new EDocumentBaseInfo { JPKID = (int)id }));

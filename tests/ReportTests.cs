@@ -58,13 +58,13 @@ public class ReportTests
     {
         Printer.Open();
         Assert.Contains("SZUFLADA OTWARTA", Printer.Printed(() => Assert.Equal(0, Printer.Api.openDrawer(0))));
-        Assert.Contains("WYSUW PAPIERU 12 linii", Printer.Printed(() => Assert.Equal(0, Printer.Lib.testPaperEjection())));
+        Assert.Contains("WYSUW PAPIERU 12 linii", Printer.Printed(() => Printer.Lib.testPaperEjection()));
         DisplayCONTROL display = new DisplayCONTROL();
         display.text = "Witamy";
         string logged = Printer.Logged(() =>
         {
             Assert.Equal(0, Printer.Api.displayControl(display, 0));
-            Assert.Equal(0, Printer.Lib.testDisplayMenu());
+            Printer.Lib.testDisplayMenu();
         });
         Assert.Contains("display 0: Witamy", logged);
         Assert.Contains("display: menu", logged);

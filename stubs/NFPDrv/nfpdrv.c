@@ -57,7 +57,7 @@ static i64 last_rcp[7], last_inv[7], day_rate[7], drawer_cash;
 static int receipts, day_receipts, daily_reports;
 static int lines_printed, bytes_printed, last_doc_number;
 static char currency[4] = "PLN";
-static int ereceipt_status, ereceipt_number, recount_mode, ecfg_asked, server_asked;
+static int ereceipt_status, ereceipt_number, ecfg_asked, server_asked;
 static ErrorsControl errors_control;
 static time_t started;
 static int info_kind = -1;
@@ -83,15 +83,11 @@ static int edoc_len, edoc_pos, edoc_found;
 static EDocument edoc_req;
 static MfHUBSettings mfhub;
 static EDocumentVisualization visual;
-static char *cert;
-static int cert_len;
 static EReceiptCfg ecfg[16];
 static int necfg;
 static ServerInfo servers[16];
 static int nservers;
 static USBConfig usb;
-static ConfigParam params[64];
-static int nparams;
 static SalePossibility sale_req;
 static unsigned char *img;
 static long img_len;
@@ -782,16 +778,19 @@ static void ymd(char *out, const char *y, const char *m, const char *d)
     snprintf(out, 11, "20%.2s-%.2s-%.2s", y, m, d);
 }
 
-/* prints the fiscal memory records in a range, those of one type or all (type 0) */
+/* prints the fiscal memory records in a range, those of one type or all (type 0); a range by
+   number counts daily reports for type 1, else records */
 static int fm_report(const char *title, int type, int by_date, const char *d1, const char *d2, long n1, long n2)
 {
     sb b = { 0 };
     head(&b, title);
     if (by_date) sb_add(&b, "Od %s do %s", d1, d2);
     else sb_add(&b, "Od nr %ld do nr %ld", n1, n2);
-    int count = 0;
+    int count = 0, daily = 0;
     for (int i = 0; i < nfm; i++) {
-        int in = by_date ? strcmp(fm[i].date, d1) >= 0 && strcmp(fm[i].date, d2) <= 0 : i + 1 >= n1 && i + 1 <= n2;
+        daily += fm[i].type == 1;
+        long nr = type == 1 ? daily : i + 1;
+        int in = by_date ? strcmp(fm[i].date, d1) >= 0 && strcmp(fm[i].date, d2) <= 0 : nr >= n1 && nr <= n2;
         if (!in || (type && fm[i].type != type)) continue;
         sb_add(&b, "%d %s %s %s", i + 1, fm[i].date, fm[i].time, fm[i].text);
         count++;
@@ -1277,7 +1276,7 @@ static int command(int id, void *data, int len)
         char d1[11], d2[11];
         ymd(d1, p->beginYear, p->beginMonth, p->beginDay);
         ymd(d2, p->endYear, p->endMonth, p->endDay);
-        return fm_report("RAPORT OKRESOWY", 1, id == 103, d1, d2, number_or(p->beginNr, sizeof p->beginNr, 1), number_or(p->endNr, sizeof p->endNr, nfm));
+        return fm_report("RAPORT OKRESOWY", 1, id == 103, d1, d2, number_or(p->beginNr, sizeof p->beginNr, 1), number_or(p->endNr, sizeof p->endNr, daily_reports));
     }
     case 105: case 106: {
         NEED(FiscalMemory)
@@ -1333,12 +1332,6 @@ static int command(int id, void *data, int len)
         int n = (int)strnlen(p->data, sizeof p->data);
         if (p->totalDataSize <= 0 || p->dataOffset < 0 || p->dataOffset + n > p->totalDataSize)
             return dev_fail(E_PARAM, "Certificate part outside its size");
-        if (cert_len != p->totalDataSize) {
-            cert = realloc(cert, p->totalDataSize);
-            memset(cert, 0, p->totalDataSize);
-            cert_len = p->totalDataSize;
-        }
-        memcpy(cert + p->dataOffset, p->data, n);
         return 0;
     }
     case 83: { NEED(MfHUBSettings) mfhub = *p; return 0; }
@@ -1381,11 +1374,6 @@ static int command(int id, void *data, int len)
     }
     case 38: {
         NEED(ConfigParam)
-        int i = 0;
-        while (i < nparams && params[i].key != p->key) i++;
-        if (i == 64) return dev_fail(E_FULL, "No room for more parameters");
-        params[i] = *p;
-        nparams += i == nparams;
         log_line("config parameter %d = %.*s", p->key, F(p->value));
         return 0;
     }
@@ -1415,7 +1403,7 @@ static int command(int id, void *data, int len)
     case 67: { NEED(USBConfig) usb = *p; return 0; }
     case 69: return reply(data, len, &usb, sizeof usb);
     case 70: { NEED(CurrencyChange) return change_currency(p); }
-    case 76: { NEED(CurrencyChange) recount_mode = p->printoutMode; log_line("recount printout %s", recount_mode == 1 ? "off" : "on"); return 0; }
+    case 76: { NEED(CurrencyChange) int recount_mode = p->printoutMode; log_line("recount printout %s", recount_mode == 1 ? "off" : "on"); return 0; }
     case 73: { NEED(SalePossibility) sale_req = *p; return 0; }
     case 74: {
         SalePossibility r = sale_req;
