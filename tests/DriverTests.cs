@@ -50,19 +50,13 @@ public class DriverTests
         Assert.Equal(-1, Printer.Api.checkStatusP(ref status));
         ReadERROR error = new ReadERROR();
         Assert.Equal(0, Printer.Api.getLastError(ref error));
-        LastError last = LastErrorNow();
-        Assert.Equal(last.errorCodeFromDriver, error.lastError);
-        Assert.Equal("Port not open", last.errorDescriptionDriver);
-        Assert.Equal(0, last.dle.isOnline);
-        Printer.Open();
-    }
-
-    internal static LastError LastErrorNow()
-    {
         IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(LastError)));
         Api.ndrv_get_last_error(ptr);
         LastError last = (LastError)Marshal.PtrToStructure(ptr, typeof(LastError));
         Marshal.FreeHGlobal(ptr);
-        return last;
+        Assert.Equal(last.errorCodeFromDriver, error.lastError);
+        Assert.Equal("Port not open", last.errorDescriptionDriver);
+        Assert.Equal(0, last.dle.isOnline);
+        Printer.Open();
     }
 }

@@ -26,10 +26,8 @@ public class MemoryTests
 
     static int FiscalMemoryCount()
     {
-        InfoType info = new InfoType();
-        info.infoType = 8;
         DeviceFMInfoVersion4 fm = new DeviceFMInfoVersion4();
-        Assert.Equal(0, Printer.Api.readDeviceInfoVersion4(info, ref fm));
+        Assert.Equal(0, Printer.Api.readDeviceInfoVersion4(new InfoType { infoType = 8 }, ref fm));
         return fm.numberOfRecords;
     }
 
@@ -73,10 +71,8 @@ public class MemoryTests
         Assert.Contains("RAPORT OKRESOWY", byDate);
         Assert.Contains(last + " " + Today, byDate);
         Assert.DoesNotContain("Stawki PTU", byDate);
-        InfoType info = new InfoType();
-        info.infoType = 1;
         DetailedForFMInfo counts = new DetailedForFMInfo();
-        Assert.Equal(0, Printer.Api.readDetailedForFMInfo(info, ref counts));
+        Assert.Equal(0, Printer.Api.readDetailedForFMInfo(new InfoType { infoType = 1 }, ref counts));
         periodic.beginNr = periodic.endNr = counts.numberOfDailyReports.ToString();
         string dailyByNumber = Printer.Printed(() => Assert.Equal(0, Printer.Api.periodicReportByNumber(periodic, 0)));
         Assert.Contains(last + " " + Today, dailyByNumber);
