@@ -40,6 +40,15 @@ public class DocumentTests
         string bails = Printer.Printed(() => Assert.Equal(0, Printer.Lib.testBailInReceipt()));
         Assert.Contains("Kaucja pobrana nr 3  3  3.00\nStorno kaucji pobranej nr 3  2  2.00\nKaucja zwrocona nr 3  3  3.00\nStorno kaucji zwroconej nr 3  1  1.00\n", bails);
         Assert.Contains("SUMA PLN 5.00", bails);
+        // The stand-in keeps every printed receipt, so the calls run refused, with the port closed.
+        Printer.Api.close();
+        Assert.True(Printer.NativeBytesKeptPerCall(() =>
+        {
+            Printer.Api.startReceipt(new StartReceipt(), 0);
+            Printer.Api.addItem(new Item(), 0);
+            Printer.Api.addPayment(new Payment(), 0);
+        }) < 16);
+        Printer.Open();
     }
 
     [Fact]

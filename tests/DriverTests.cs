@@ -30,6 +30,7 @@ public class DriverTests
         Assert.Equal(1, Printer.Api.close());
         Assert.Equal(0, Printer.Api.disableLog());
         Printer.Api.logMsg("po wylaczeniu");
+        Assert.True(Printer.NativeBytesKeptPerCall(() => Printer.Api.logMsg("po wylaczeniu")) < 16);
 
         string log = File.ReadAllText(Path.Combine(dir, Printer.LogFile));
         Assert.Contains("ndrv_open_serial port=COM1 baudrate=9600", log);

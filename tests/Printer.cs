@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Text;
 using Lorrerio.NFPDrv;
 using NFPDrv;
@@ -43,6 +44,23 @@ static class Printer
         call();
         byte[] all = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
         return Encoding.UTF8.GetString(all, (int)before, all.Length - (int)before);
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    struct MallInfo2 { public UIntPtr arena, ordblks, smblks, hblks, hblkhd, usmblks, fsmblks, uordblks, fordblks, keepcost; }
+
+    [DllImport("libc")]
+    static extern MallInfo2 mallinfo2();
+
+    /// <summary>Native heap bytes a call leaves allocated, averaged over 1000 calls after a first one.</summary>
+    public static long NativeBytesKeptPerCall(Action call)
+    {
+        call();
+        MallInfo2 before = mallinfo2();
+        for (int i = 0; i < 1000; i++)
+            call();
+        MallInfo2 after = mallinfo2();
+        return ((long)after.uordblks + (long)after.hblkhd - (long)before.uordblks - (long)before.hblkhd) / 1000;
     }
 
     public static ReadSTATUS Status(int totalizersMode)

@@ -23,6 +23,12 @@ public class StatusTests
         Assert.Equal(0, Printer.Api.checkDLE(ref dle));
         Assert.Equal(1, dle.isOnline);
         Assert.Equal(1, dle.isComm);
+        Assert.True(Printer.NativeBytesKeptPerCall(() =>
+        {
+            Printer.Api.checkStatus(ref status, 0);
+            Printer.Api.checkStatusP(ref status);
+            Printer.Api.checkDLE(ref dle);
+        }) < 16);
         DLE2Status dle2 = new DLE2Status();
         Assert.Equal(0, Printer.Api.checkDLE2(ref dle2));
         Assert.Equal(0, dle2.lastCommandError);

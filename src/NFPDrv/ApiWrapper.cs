@@ -26,7 +26,10 @@ namespace NFPDrv
         /// </summary>
         public int enableLog(string dir)
         {
-            return Api.ndrv_enable_log(Marshal.StringToHGlobalAnsi(dir));
+            IntPtr path = Marshal.StringToHGlobalAnsi(dir);
+            int result = Api.ndrv_enable_log(path);
+            Marshal.FreeHGlobal(path);
+            return result;
         }
 
         public int disableLog()
@@ -41,8 +44,10 @@ namespace NFPDrv
         /// </summary>
         public int openSerialPort(SerialPortParameters param)
         {
-
-            return Api.ndrv_open_serial(Marshal.StringToHGlobalAnsi(param.com_name), param.BaudRate, param.Thread);
+            IntPtr name = Marshal.StringToHGlobalAnsi(param.com_name);
+            int result = Api.ndrv_open_serial(name, param.BaudRate, param.Thread);
+            Marshal.FreeHGlobal(name);
+            return result;
         }
 
         /// <summary>
@@ -53,7 +58,9 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            return Api.ndrv_open_serial_ex(data);
+            int result = Api.ndrv_open_serial_ex(data);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         /// <summary>
@@ -64,7 +71,9 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            return Api.ndrv_open_tcpip_ex(data);
+            int result = Api.ndrv_open_tcpip_ex(data);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         /// <summary>
@@ -72,7 +81,10 @@ namespace NFPDrv
         /// </summary>
         public int openTCPIP(TCPIPPortParameters param)
         {
-            return Api.ndrv_open_tcpip(Marshal.StringToHGlobalAnsi(param.host), param.port);
+            IntPtr host = Marshal.StringToHGlobalAnsi(param.host);
+            int result = Api.ndrv_open_tcpip(host, param.port);
+            Marshal.FreeHGlobal(host);
+            return result;
         }
 
         /// <summary>
@@ -94,8 +106,11 @@ namespace NFPDrv
         /// </summary>
         public int logMsg(string msg)
         {
+            IntPtr text = Marshal.StringToHGlobalAnsi(msg);
+            int result = Api.ndrv_log_msg(text, msg.Length);
+            Marshal.FreeHGlobal(text);
             // Any non-zero driver result becomes 1, as in close.
-            if (Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi(msg), msg.Length) != 0)
+            if (result != 0)
                 return 1;
             return 0;
         }
@@ -129,7 +144,9 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(rcp));
             Marshal.StructureToPtr(rcp, data, false);
-            return Api.ndrv_ioctrl(200, data, Marshal.SizeOf(rcp), flag);
+            int result = Api.ndrv_ioctrl(200, data, Marshal.SizeOf(rcp), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         /// <summary>
@@ -140,119 +157,153 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(rcp));
             Marshal.StructureToPtr(rcp, data, false);
-            return Api.ndrv_ioctrl(200, data, Marshal.SizeOf(rcp), flag);
+            int result = Api.ndrv_ioctrl(200, data, Marshal.SizeOf(rcp), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int startReceiptOffline(StartReceipt rcp, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(rcp));
             Marshal.StructureToPtr(rcp, data, false);
-            return Api.ndrv_ioctrl(219, data, Marshal.SizeOf(rcp), flag);
+            int result = Api.ndrv_ioctrl(219, data, Marshal.SizeOf(rcp), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int addItem(Item item, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(item));
             Marshal.StructureToPtr(item, data, false);
-            return Api.ndrv_ioctrl(201, data, Marshal.SizeOf(item), flag);
+            int result = Api.ndrv_ioctrl(201, data, Marshal.SizeOf(item), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int endWithoutPaymentsMethod(EndReceipt endReceipt, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(endReceipt));
             Marshal.StructureToPtr(endReceipt, data, false);
-            return Api.ndrv_ioctrl(202, data, Marshal.SizeOf(endReceipt), flag);
+            int result = Api.ndrv_ioctrl(202, data, Marshal.SizeOf(endReceipt), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int endWithPaymentsMethod1(EndReceiptWithPaymentMethods1 endReceipt, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(endReceipt));
             Marshal.StructureToPtr(endReceipt, data, false);
-            return Api.ndrv_ioctrl(211, data, Marshal.SizeOf(endReceipt), flag);
+            int result = Api.ndrv_ioctrl(211, data, Marshal.SizeOf(endReceipt), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int endReceiptWithPaymentsMethod2(EndReceiptWithPaymentMethods2 endReceipt, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(endReceipt));
             Marshal.StructureToPtr(endReceipt, data, false);
-            return Api.ndrv_ioctrl(213, data, Marshal.SizeOf(endReceipt), flag);
+            int result = Api.ndrv_ioctrl(213, data, Marshal.SizeOf(endReceipt), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int abort(AbortTransaction abort, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(abort));
             Marshal.StructureToPtr(abort, data, false);
-            return Api.ndrv_ioctrl(203, data, Marshal.SizeOf(abort), flag);
+            int result = Api.ndrv_ioctrl(203, data, Marshal.SizeOf(abort), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int addDiscountToTransaction(DiscountOrMarkupToTransaction discount, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(discount));
             Marshal.StructureToPtr(discount, data, false);
-            return Api.ndrv_ioctrl(204, data, Marshal.SizeOf(discount), flag);
+            int result = Api.ndrv_ioctrl(204, data, Marshal.SizeOf(discount), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int addDiscountToPTU(DiscountOrMarkupToPTU discount, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(discount));
             Marshal.StructureToPtr(discount, data, false);
-            return Api.ndrv_ioctrl(205, data, Marshal.SizeOf(discount), flag);
+            int result = Api.ndrv_ioctrl(205, data, Marshal.SizeOf(discount), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int addDiscountToSubtotal(DiscountOrMarkupToSubtotal discount, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(discount));
             Marshal.StructureToPtr(discount, data, false);
-            return Api.ndrv_ioctrl(206, data, Marshal.SizeOf(discount), flag);
+            int result = Api.ndrv_ioctrl(206, data, Marshal.SizeOf(discount), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int addBailInReceiptLine(BailInReceiptLine bail, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
             Marshal.StructureToPtr(bail, data, false);
-            return Api.ndrv_ioctrl(217, data, Marshal.SizeOf(bail), flag);
+            int result = Api.ndrv_ioctrl(217, data, Marshal.SizeOf(bail), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int addBailIn(BailIn bail, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
             Marshal.StructureToPtr(bail, data, false);
-            return Api.ndrv_ioctrl(207, data, Marshal.SizeOf(bail), flag);
+            int result = Api.ndrv_ioctrl(207, data, Marshal.SizeOf(bail), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int addBailOut(BailOut bail, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
             Marshal.StructureToPtr(bail, data, false);
-            return Api.ndrv_ioctrl(209, data, Marshal.SizeOf(bail), flag);
+            int result = Api.ndrv_ioctrl(209, data, Marshal.SizeOf(bail), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int addBailInStorno(BailInStorno bail, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
             Marshal.StructureToPtr(bail, data, false);
-            return Api.ndrv_ioctrl(208, data, Marshal.SizeOf(bail), flag);
+            int result = Api.ndrv_ioctrl(208, data, Marshal.SizeOf(bail), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int addBailOutStorno(BailOutStorno bail, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
             Marshal.StructureToPtr(bail, data, false);
-            return Api.ndrv_ioctrl(210, data, Marshal.SizeOf(bail), flag);
+            int result = Api.ndrv_ioctrl(210, data, Marshal.SizeOf(bail), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int addPayment(Payment payment, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(payment));
             Marshal.StructureToPtr(payment, data, false);
-            return Api.ndrv_ioctrl(212, data, Marshal.SizeOf(payment), flag);
+            int result = Api.ndrv_ioctrl(212, data, Marshal.SizeOf(payment), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int prepayment(Prepayment prepayment, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(prepayment));
             Marshal.StructureToPtr(prepayment, data, false);
-            return Api.ndrv_ioctrl(216, data, Marshal.SizeOf(prepayment), flag);
+            int result = Api.ndrv_ioctrl(216, data, Marshal.SizeOf(prepayment), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         //--------------------Invoice------------------------------
@@ -260,7 +311,9 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(start));
             Marshal.StructureToPtr(start, data, false);
-            return Api.ndrv_ioctrl(300, data, Marshal.SizeOf(start), flag);
+            int result = Api.ndrv_ioctrl(300, data, Marshal.SizeOf(start), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         /// <summary>
@@ -271,42 +324,54 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(start));
             Marshal.StructureToPtr(start, data, false);
-            return Api.ndrv_ioctrl(300, data, Marshal.SizeOf(start), flag);
+            int result = Api.ndrv_ioctrl(300, data, Marshal.SizeOf(start), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int startInvoiceOnline(StartInvoice start, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(start));
             Marshal.StructureToPtr(start, data, false);
-            return Api.ndrv_ioctrl(308, data, Marshal.SizeOf(start), flag);
+            int result = Api.ndrv_ioctrl(308, data, Marshal.SizeOf(start), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int invoiceItem(Item item, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(item));
             Marshal.StructureToPtr(item, data, false);
-            return Api.ndrv_ioctrl(301, data, Marshal.SizeOf(item), flag);
+            int result = Api.ndrv_ioctrl(301, data, Marshal.SizeOf(item), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int invoiceOptions(InvoiceOptions options, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(options));
             Marshal.StructureToPtr(options, data, false);
-            return Api.ndrv_ioctrl(303, data, Marshal.SizeOf(options), flag);
+            int result = Api.ndrv_ioctrl(303, data, Marshal.SizeOf(options), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int endInvoice(EndInvoice end, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(end));
             Marshal.StructureToPtr(end, data, false);
-            return Api.ndrv_ioctrl(302, data, Marshal.SizeOf(end), flag);
+            int result = Api.ndrv_ioctrl(302, data, Marshal.SizeOf(end), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int endInvoiceWithOptions(EndReceipt endReceipt, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(endReceipt));
             Marshal.StructureToPtr(endReceipt, data, false);
-            return Api.ndrv_ioctrl(306, data, Marshal.SizeOf(endReceipt), flag);
+            int result = Api.ndrv_ioctrl(306, data, Marshal.SizeOf(endReceipt), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int endInvoiceWithOptionsPaymentMethods(EndReceiptWithPaymentMethods1 endReceipt, int flag)
@@ -315,7 +380,9 @@ namespace NFPDrv
             Marshal.StructureToPtr(endReceipt, data, false);
             // The last argument is always 0 here, so the flag parameter has no effect on this
             // call.
-            return Api.ndrv_ioctrl(307, data, Marshal.SizeOf(endReceipt), 0);
+            int result = Api.ndrv_ioctrl(307, data, Marshal.SizeOf(endReceipt), 0);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         //--------------------Device------------------------------
@@ -328,7 +395,9 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(display));
             Marshal.StructureToPtr(display, data, false);
-            return Api.ndrv_ioctrl(401, data, Marshal.SizeOf(display), flag);
+            int result = Api.ndrv_ioctrl(401, data, Marshal.SizeOf(display), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         //--------------------Cashier------------------------------
@@ -336,14 +405,18 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(cashier));
             Marshal.StructureToPtr(cashier, data, false);
-            return Api.ndrv_ioctrl(500, data, Marshal.SizeOf(cashier), flag);
+            int result = Api.ndrv_ioctrl(500, data, Marshal.SizeOf(cashier), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int cashierLogoff(Cashier cashier, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(cashier));
             Marshal.StructureToPtr(cashier, data, false);
-            return Api.ndrv_ioctrl(501, data, Marshal.SizeOf(cashier), flag);
+            int result = Api.ndrv_ioctrl(501, data, Marshal.SizeOf(cashier), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         //--------------------Reports------------------------------
@@ -351,21 +424,27 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(report));
             Marshal.StructureToPtr(report, data, false);
-            return Api.ndrv_ioctrl(100, data, Marshal.SizeOf(report), flag);
+            int result = Api.ndrv_ioctrl(100, data, Marshal.SizeOf(report), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int periodicReportByDate(PeriodicReport report, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(report));
             Marshal.StructureToPtr(report, data, false);
-            return Api.ndrv_ioctrl(103, data, Marshal.SizeOf(report), flag);
+            int result = Api.ndrv_ioctrl(103, data, Marshal.SizeOf(report), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int periodicReportByNumber(PeriodicReport report, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(report));
             Marshal.StructureToPtr(report, data, false);
-            return Api.ndrv_ioctrl(104, data, Marshal.SizeOf(report), flag);
+            int result = Api.ndrv_ioctrl(104, data, Marshal.SizeOf(report), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         //--------------------Status------------------------------
@@ -378,8 +457,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(3, data, Marshal.SizeOf(dle), 0) == 0)
             {
                 dle = (DLEStatus)Marshal.PtrToStructure(data, typeof(DLEStatus));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -394,8 +475,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(31, data, Marshal.SizeOf(dle2), 0) == 0)
             {
                 dle2 = (DLE2Status)Marshal.PtrToStructure(data, typeof(DLE2Status));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -408,8 +491,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(5, data, Marshal.SizeOf(enq), 0) == 0)
             {
                 enq = (ENQStatus)Marshal.PtrToStructure(data, typeof(ENQStatus));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -425,6 +510,7 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(mode));
             Marshal.StructureToPtr(mode, data, false);
             Api.ndrv_ioctrl(25, data, Marshal.SizeOf(mode), 0);
+            Marshal.FreeHGlobal(data);
             Api.ndrv_ioctrl(26, IntPtr.Zero, 0, 0);
             // This buffer is allocated but not filled from the caller's status, so on success
             // every field of status comes from what the driver wrote.
@@ -432,8 +518,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(27, data2, Marshal.SizeOf(status), 0) == 0)
             {
                 status = (ReadSTATUS)Marshal.PtrToStructure(data2, typeof(ReadSTATUS));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -448,8 +536,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(9, data, Marshal.SizeOf(status), 0) == 0)
             {
                 status = (ReadSTATUS)Marshal.PtrToStructure(data, typeof(ReadSTATUS));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -464,8 +554,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(21, data, Marshal.SizeOf(info), 0) == 0)
             {
                 info = (RepositoryINFO)Marshal.PtrToStructure(data, typeof(RepositoryINFO));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -474,14 +566,18 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(cash));
             Marshal.StructureToPtr(cash, data, false);
-            return Api.ndrv_ioctrl(112, data, Marshal.SizeOf(cash), flag);
+            int result = Api.ndrv_ioctrl(112, data, Marshal.SizeOf(cash), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int cashOut(CashInOut cash, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(cash));
             Marshal.StructureToPtr(cash, data, false);
-            return Api.ndrv_ioctrl(113, data, Marshal.SizeOf(cash), flag);
+            int result = Api.ndrv_ioctrl(113, data, Marshal.SizeOf(cash), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         //--------------------Non-fiscal printout------------------------------
@@ -489,49 +585,63 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(printout));
             Marshal.StructureToPtr(printout, data, false);
-            return Api.ndrv_ioctrl(600, data, Marshal.SizeOf(printout), flag);
+            int result = Api.ndrv_ioctrl(600, data, Marshal.SizeOf(printout), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int addLineNonfiscalPrintout(NonFiscalPrintout printout, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(printout));
             Marshal.StructureToPtr(printout, data, false);
-            return Api.ndrv_ioctrl(601, data, Marshal.SizeOf(printout), flag);
+            int result = Api.ndrv_ioctrl(601, data, Marshal.SizeOf(printout), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int endNonfiscalPrintout(NonFiscalPrintout printout, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(printout));
             Marshal.StructureToPtr(printout, data, false);
-            return Api.ndrv_ioctrl(602, data, Marshal.SizeOf(printout), flag);
+            int result = Api.ndrv_ioctrl(602, data, Marshal.SizeOf(printout), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int endPrint(PrintEnd end, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(end));
             Marshal.StructureToPtr(end, data, false);
-            return Api.ndrv_ioctrl(700, data, Marshal.SizeOf(end), flag);
+            int result = Api.ndrv_ioctrl(700, data, Marshal.SizeOf(end), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int changeReportWithPayments2(ChangeReport2 change, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(change));
             Marshal.StructureToPtr(change, data, false);
-            return Api.ndrv_ioctrl(111, data, Marshal.SizeOf(change), flag);
+            int result = Api.ndrv_ioctrl(111, data, Marshal.SizeOf(change), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int changeReportWithPayments(ChangeReport change, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(change));
             Marshal.StructureToPtr(change, data, false);
-            return Api.ndrv_ioctrl(102, data, Marshal.SizeOf(change), flag);
+            int result = Api.ndrv_ioctrl(102, data, Marshal.SizeOf(change), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int changeReportWithoutPayments(ChangeReport change, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(change));
             Marshal.StructureToPtr(change, data, false);
-            return Api.ndrv_ioctrl(101, data, Marshal.SizeOf(change), flag);
+            int result = Api.ndrv_ioctrl(101, data, Marshal.SizeOf(change), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int cashState(CashState report, int flag)
@@ -539,49 +649,63 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(report));
             Marshal.StructureToPtr(report, data, false);
             // The last argument is always 0, so the flag parameter does not reach the driver.
-            return Api.ndrv_ioctrl(108, data, Marshal.SizeOf(report), 0);
+            int result = Api.ndrv_ioctrl(108, data, Marshal.SizeOf(report), 0);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int printoutFromPM(PrintoutFromPM printout, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(printout));
             Marshal.StructureToPtr(printout, data, false);
-            return Api.ndrv_ioctrl(109, data, Marshal.SizeOf(printout), flag);
+            int result = Api.ndrv_ioctrl(109, data, Marshal.SizeOf(printout), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int reportOfEntriesInFMBytDate(FiscalMemory fiscal, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(fiscal));
             Marshal.StructureToPtr(fiscal, data, false);
-            return Api.ndrv_ioctrl(105, data, Marshal.SizeOf(fiscal), flag);
+            int result = Api.ndrv_ioctrl(105, data, Marshal.SizeOf(fiscal), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int reportOfEntriesInFMByNr(FiscalMemory fiscal, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(fiscal));
             Marshal.StructureToPtr(fiscal, data, false);
-            return Api.ndrv_ioctrl(106, data, Marshal.SizeOf(fiscal), flag);
+            int result = Api.ndrv_ioctrl(106, data, Marshal.SizeOf(fiscal), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int printourDataJPK(JPK jpk, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(jpk));
             Marshal.StructureToPtr(jpk, data, false);
-            return Api.ndrv_ioctrl(110, data, Marshal.SizeOf(jpk), flag);
+            int result = Api.ndrv_ioctrl(110, data, Marshal.SizeOf(jpk), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int receiptComplete(ReceiptComplete receipt, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(receipt));
             Marshal.StructureToPtr(receipt, data, false);
-            return Api.ndrv_ioctrl(214, data, Marshal.SizeOf(receipt), flag);
+            int result = Api.ndrv_ioctrl(214, data, Marshal.SizeOf(receipt), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int invoiceComplete(InvoiceComplete invoice, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(invoice));
             Marshal.StructureToPtr(invoice, data, false);
-            return Api.ndrv_ioctrl(304, data, Marshal.SizeOf(invoice), flag);
+            int result = Api.ndrv_ioctrl(304, data, Marshal.SizeOf(invoice), flag);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         //--------------------Errors------------------------------
@@ -599,6 +723,7 @@ namespace NFPDrv
                 // overwritten even when result is non-zero.
                 control = (ErrorsControl)Marshal.PtrToStructure(data, typeof(ErrorsControl));
             }
+            Marshal.FreeHGlobal(data);
             return result;
         }
 
@@ -610,8 +735,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(11, data, Marshal.SizeOf(error), 0) == 0)
             {
                 error = (ReadERROR)Marshal.PtrToStructure(data, typeof(ReadERROR));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -626,6 +753,7 @@ namespace NFPDrv
             Api.ndrv_ioctrl(36, data, Marshal.SizeOf(img), 0);
             // The printer writes the kept image's crc into the buffer, so img is read back from it.
             img = (IMG)Marshal.PtrToStructure(data, typeof(IMG));
+            Marshal.FreeHGlobal(data);
             // A fresh IMG carrying only bmpPath is used for the check, so every other field the
             // driver returns comes from the device rather than from img.
             IMG check = new IMG();
@@ -634,6 +762,7 @@ namespace NFPDrv
             Marshal.StructureToPtr(check, data2, false);
             Api.ndrv_ioctrl(37, data2, Marshal.SizeOf(check), 0);
             check = (IMG)Marshal.PtrToStructure(data2, typeof(IMG));
+            Marshal.FreeHGlobal(data2);
             // Any crc difference, including one caused by an earlier step failing, returns -1.
             // Matching crcs return 0 even if one of the earlier calls reported an error.
             if (check.crc != img.crc)
@@ -645,14 +774,18 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            return Api.ndrv_ioctrl(38, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl(38, data, Marshal.SizeOf(param), 0);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int sendBuyerID(BuyerID param)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            return Api.ndrv_ioctrl(41, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl(41, data, Marshal.SizeOf(param), 0);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         //--------------------Device info------------------------------
@@ -661,6 +794,7 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
             Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
             // The caller's readInfo is copied in so the driver starts from its current field
             // values. It is replaced only when the read returns 0.
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
@@ -668,8 +802,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(43, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DeviceFMInfoVersion4)Marshal.PtrToStructure(data2, typeof(DeviceFMInfoVersion4));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -678,13 +814,16 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
             Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
             if (Api.ndrv_ioctrl(53, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DeviceGeneralInfo)Marshal.PtrToStructure(data2, typeof(DeviceGeneralInfo));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -693,13 +832,16 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
             Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
             if (Api.ndrv_ioctrl(54, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DetailedForFMInfo)Marshal.PtrToStructure(data2, typeof(DetailedForFMInfo));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -708,13 +850,16 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
             Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
             if (Api.ndrv_ioctrl(55, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DetailedAboutPower)Marshal.PtrToStructure(data2, typeof(DetailedAboutPower));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -723,13 +868,16 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
             Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
             if (Api.ndrv_ioctrl(56, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (PrintoutStatusInfo)Marshal.PtrToStructure(data2, typeof(PrintoutStatusInfo));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -738,13 +886,16 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
             Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
             if (Api.ndrv_ioctrl(57, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DrawerState)Marshal.PtrToStructure(data2, typeof(DrawerState));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -753,13 +904,16 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
             Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
             if (Api.ndrv_ioctrl(58, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (CacheInfo)Marshal.PtrToStructure(data2, typeof(CacheInfo));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -768,13 +922,16 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
             Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
             if (Api.ndrv_ioctrl(59, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (StateOfGoodsBase)Marshal.PtrToStructure(data2, typeof(StateOfGoodsBase));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -783,13 +940,16 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
             Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
             if (Api.ndrv_ioctrl(61, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DeviceFMInfoVersion3)Marshal.PtrToStructure(data2, typeof(DeviceFMInfoVersion3));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -798,13 +958,16 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
             Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
             if (Api.ndrv_ioctrl(60, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DeviceFMInfoVersion2)Marshal.PtrToStructure(data2, typeof(DeviceFMInfoVersion2));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -813,13 +976,16 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
             Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
             if (Api.ndrv_ioctrl(62, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (PowerSupplyInfo)Marshal.PtrToStructure(data2, typeof(PowerSupplyInfo));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -828,13 +994,16 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
             Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
             if (Api.ndrv_ioctrl(64, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (FiscalizationInfo)Marshal.PtrToStructure(data2, typeof(FiscalizationInfo));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -850,8 +1019,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(66, data, Marshal.SizeOf(info), 0) == 0)
             {
                 info = (ServerInfo)Marshal.PtrToStructure(data, typeof(ServerInfo));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -867,8 +1038,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(69, data, Marshal.SizeOf(readConfig), 0) == 0)
             {
                 readConfig = (USBConfig)Marshal.PtrToStructure(data, typeof(USBConfig));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -880,7 +1053,9 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(config));
             Marshal.StructureToPtr(config, data, false);
-            if (Api.ndrv_ioctrl(67, data, Marshal.SizeOf(config), 0) == 0)
+            int result = Api.ndrv_ioctrl(67, data, Marshal.SizeOf(config), 0);
+            Marshal.FreeHGlobal(data);
+            if (result == 0)
                 return 0;
             return -1;
         }
@@ -889,7 +1064,9 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(currency));
             Marshal.StructureToPtr(currency, data, false);
-            if (Api.ndrv_ioctrl(70, data, Marshal.SizeOf(currency), 0) == 0)
+            int result = Api.ndrv_ioctrl(70, data, Marshal.SizeOf(currency), 0);
+            Marshal.FreeHGlobal(data);
+            if (result == 0)
                 return 0;
             return -1;
         }
@@ -902,7 +1079,9 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(currency));
             Marshal.StructureToPtr(currency, data, false);
-            if (Api.ndrv_ioctrl(76, data, Marshal.SizeOf(currency), 0) == 0)
+            int result = Api.ndrv_ioctrl(76, data, Marshal.SizeOf(currency), 0);
+            Marshal.FreeHGlobal(data);
+            if (result == 0)
                 return 0;
             return -1;
         }
@@ -919,8 +1098,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(74, data, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (SalePossibility)Marshal.PtrToStructure(data, typeof(SalePossibility));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -935,7 +1116,9 @@ namespace NFPDrv
         {
             IntPtr buffer = Marshal.AllocHGlobal(Marshal.SizeOf(data));
             Marshal.StructureToPtr(data, buffer, false);
-            if (Api.ndrv_ioctrl(80, buffer, Marshal.SizeOf(data), 0) == 0)
+            int result = Api.ndrv_ioctrl(80, buffer, Marshal.SizeOf(data), 0);
+            Marshal.FreeHGlobal(buffer);
+            if (result == 0)
                 return 0;
             return -1;
         }
@@ -948,8 +1131,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(78, data, Marshal.SizeOf(info), 0) == 0)
             {
                 info = (ServiceLock)Marshal.PtrToStructure(data, typeof(ServiceLock));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -961,8 +1146,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(72, data, Marshal.SizeOf(readStatus), 0) == 0)
             {
                 readStatus = (EreceiptStatus)Marshal.PtrToStructure(data, typeof(EreceiptStatus));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -970,7 +1157,9 @@ namespace NFPDrv
         {
             IntPtr buffer = Marshal.AllocHGlobal(Marshal.SizeOf(data));
             Marshal.StructureToPtr(data, buffer, false);
-            if (Api.ndrv_ioctrl(79, buffer, Marshal.SizeOf(data), 0) == 0)
+            int result = Api.ndrv_ioctrl(79, buffer, Marshal.SizeOf(data), 0);
+            Marshal.FreeHGlobal(buffer);
+            if (result == 0)
                 return 0;
             return -1;
         }
@@ -980,7 +1169,9 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            if (Api.ndrv_ioctrl(45, data, Marshal.SizeOf(info), 0) == 0)
+            int result = Api.ndrv_ioctrl(45, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
+            if (result == 0)
                 return 0;
             return -1;
         }
@@ -989,7 +1180,9 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            if (Api.ndrv_ioctrl(44, data, Marshal.SizeOf(info), 0) == 0)
+            int result = Api.ndrv_ioctrl(44, data, Marshal.SizeOf(info), 0);
+            Marshal.FreeHGlobal(data);
+            if (result == 0)
                 return 0;
             return -1;
         }
@@ -1006,8 +1199,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(47, data, Marshal.SizeOf(readRecord), 0) == 0)
             {
                 readRecord = (FMReadRecord)Marshal.PtrToStructure(data, typeof(FMReadRecord));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -1019,8 +1214,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(17, data, Marshal.SizeOf(info), 0) == 0)
             {
                 info = (PM)Marshal.PtrToStructure(data, typeof(PM));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -1035,11 +1232,14 @@ namespace NFPDrv
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(jpkRead));
             Marshal.StructureToPtr(jpkRead, data2, false);
             Api.ndrv_ioctrl(48, data, Marshal.SizeOf(jpk), 0);
+            Marshal.FreeHGlobal(data);
             if (Api.ndrv_ioctrl(49, data2, Marshal.SizeOf(jpkRead), 0) == 0)
             {
                 jpkRead = (JPKDocRead)Marshal.PtrToStructure(data2, typeof(JPKDocRead));
+                Marshal.FreeHGlobal(data2);
                 return 0;
             }
+            Marshal.FreeHGlobal(data2);
             return -1;
         }
 
@@ -1048,14 +1248,18 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            return Api.ndrv_ioctrl(218, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl(218, data, Marshal.SizeOf(param), 0);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int sendEReceiptCfg(EReceiptCfg param)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            return Api.ndrv_ioctrl(50, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl(50, data, Marshal.SizeOf(param), 0);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         /// <summary>
@@ -1065,7 +1269,9 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            return Api.ndrv_ioctrl(63, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl(63, data, Marshal.SizeOf(param), 0);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         /// <summary>
@@ -1080,8 +1286,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(52, data, Marshal.SizeOf(param), 0) == 0)
             {
                 param = (EReceiptCfg)Marshal.PtrToStructure(data, typeof(EReceiptCfg));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -1093,21 +1301,27 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            return Api.ndrv_ioctrl(81, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl(81, data, Marshal.SizeOf(param), 0);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int eDocumentCertProgramming(EDocumentCert param)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            return Api.ndrv_ioctrl(82, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl(82, data, Marshal.SizeOf(param), 0);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int mfHubSettings(MfHUBSettings param)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            return Api.ndrv_ioctrl(83, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl(83, data, Marshal.SizeOf(param), 0);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int readMfHubSettings(ref MfHUBSettings settings)
@@ -1118,8 +1332,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(85, data, Marshal.SizeOf(settings), 0) == 0)
             {
                 settings = (MfHUBSettings)Marshal.PtrToStructure(data, typeof(MfHUBSettings));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -1136,6 +1352,7 @@ namespace NFPDrv
                 if (Api.ndrv_ioctrl(87, data, Marshal.SizeOf(param), 0) == 0)
                 {
                     param = (EDocument)Marshal.PtrToStructure(data, typeof(EDocument));
+                    Marshal.FreeHGlobal(data);
                     return 0;
                 }
             }
@@ -1143,6 +1360,7 @@ namespace NFPDrv
             {
                 Console.WriteLine(e.ToString());
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -1158,8 +1376,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(89, data, Marshal.SizeOf(param), 0) == 0)
             {
                 param = (EDocumentBaseInfo)Marshal.PtrToStructure(data, typeof(EDocumentBaseInfo));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
 
@@ -1171,14 +1391,18 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            return Api.ndrv_ioctrl(90, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl(90, data, Marshal.SizeOf(param), 0);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         public int setEDocumentVisualizationParams(EDocumentVisualization param)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            return Api.ndrv_ioctrl(91, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl(91, data, Marshal.SizeOf(param), 0);
+            Marshal.FreeHGlobal(data);
+            return result;
         }
 
         /// <summary>
@@ -1193,8 +1417,10 @@ namespace NFPDrv
             if (Api.ndrv_ioctrl(93, data, Marshal.SizeOf(param), 0) == 0)
             {
                 param = (EDocumentVisualization)Marshal.PtrToStructure(data, typeof(EDocumentVisualization));
+                Marshal.FreeHGlobal(data);
                 return 0;
             }
+            Marshal.FreeHGlobal(data);
             return -1;
         }
     }

@@ -273,14 +273,18 @@ namespace Lorrerio.NFPDrv
                 System.IO.File.WriteAllBytes(filePath, imageData);
                 // The length passed is the managed string's character count, built from the same
                 // text as the pointer.
-                ndrv_log_msg(Marshal.StringToHGlobalAnsi("Dane zapisano do pliku: " + filePath), ("Dane zapisano do pliku: " + filePath).Length);
+                IntPtr text = Marshal.StringToHGlobalAnsi("Dane zapisano do pliku: " + filePath);
+                ndrv_log_msg(text, ("Dane zapisano do pliku: " + filePath).Length);
+                Marshal.FreeHGlobal(text);
                 return 0;
             }
             catch (Exception ex)
             {
                 // The exception message is logged in place of rethrowing, so callers see only the
                 // -1.
-                ndrv_log_msg(Marshal.StringToHGlobalAnsi("Wystąpił błąd: " + ex.Message), ("Wystąpił błąd: " + ex.Message).Length);
+                IntPtr text = Marshal.StringToHGlobalAnsi("Wystąpił błąd: " + ex.Message);
+                ndrv_log_msg(text, ("Wystąpił błąd: " + ex.Message).Length);
+                Marshal.FreeHGlobal(text);
                 return -1;
             }
         }

@@ -44,6 +44,7 @@ namespace Lorrerio.NFPDrv
             Api.ndrv_get_last_error(ptrLast);
 
             lastError = (LastError)Marshal.PtrToStructure(ptrLast, typeof(LastError));
+            Marshal.FreeHGlobal(ptrLast);
 
             
 
@@ -53,29 +54,29 @@ namespace Lorrerio.NFPDrv
             if (lastError.dle.isPaperOut == 1)
             {
                 System.Windows.Forms.MessageBox.Show("Brak papieru.");
-                Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Brak papieru."), "Brak papieru.".Length);
+                new ApiWrapper().logMsg("Brak papieru.");
             }
             else if (lastError.dle.isOnline == 0)
             {
                 System.Windows.Forms.MessageBox.Show("Drukarka jest offline.");
-                Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Drukarka jest offline."), "Drukarka jest offline.".Length);
+                new ApiWrapper().logMsg("Drukarka jest offline.");
             }
             else if (lastError.dle.isPrinterErr == 1)
             {
                 System.Windows.Forms.MessageBox.Show("Błąd mechanizmu drukującego.");
-                Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Błąd mechanizmu drukującego."), "Błąd mechanizmu drukującego.".Length);
+                new ApiWrapper().logMsg("Błąd mechanizmu drukującego.");
             }
             else if (lastError.errorCodeFromDevice != 0)
             {
                 System.Windows.Forms.MessageBox.Show(lastError.errorDescriptionDevice);
                 // The logged length is the string's character count. For a description with
                 // non-ASCII letters, this can differ from the byte count of the ANSI copy.
-                Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi(lastError.errorDescriptionDevice), lastError.errorDescriptionDevice.Length);
+                new ApiWrapper().logMsg(lastError.errorDescriptionDevice);
             }
             else
             {
                 System.Windows.Forms.MessageBox.Show("Nieznany błąd.");
-                Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Nieznany błąd."), "Nieznany błąd.".Length);
+                new ApiWrapper().logMsg("Nieznany błąd.");
             }
 
 
@@ -87,6 +88,7 @@ namespace Lorrerio.NFPDrv
 
             Marshal.StructureToPtr(data, ptr, false);
             Api.ndrv_ioctrl(0xCB, ptr, Marshal.SizeOf(data), 0);
+            Marshal.FreeHGlobal(ptr);
 
 
             return -1;
@@ -121,6 +123,7 @@ namespace Lorrerio.NFPDrv
                     Api.ndrv_get_last_error(ptrLast);
 
                     lastError = (LastError)Marshal.PtrToStructure(ptrLast, typeof(LastError));
+                    Marshal.FreeHGlobal(ptrLast);
 
                     
 
@@ -129,17 +132,17 @@ namespace Lorrerio.NFPDrv
                     if (lastError.dle.isPaperOut == 1)
                     {
                         System.Windows.Forms.MessageBox.Show("Brak papieru.");
-                        Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Brak papieru."), "Brak papieru.".Length);
+                        new ApiWrapper().logMsg("Brak papieru.");
                     }
                     else if (lastError.dle.isOnline == 0)
                     {
                         System.Windows.Forms.MessageBox.Show("Drukarka jest offline.");
-                        Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Drukarka jest offline."), "Drukarka jest offline.".Length);
+                        new ApiWrapper().logMsg("Drukarka jest offline.");
                     }
                     else if (lastError.dle.isPrinterErr == 1)
                     {
                         System.Windows.Forms.MessageBox.Show("Błąd mechanizmu drukującego.");
-                        Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Błąd mechanizmu drukującego."), "Błąd mechanizmu drukującego.".Length);
+                        new ApiWrapper().logMsg("Błąd mechanizmu drukującego.");
                     }
                     else
                     {
@@ -148,13 +151,14 @@ namespace Lorrerio.NFPDrv
                         if (lastError.errorCodeFromDevice != 0)
                         {
                             System.Windows.Forms.MessageBox.Show(lastError.errorDescriptionDevice);
-                            Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi(lastError.errorDescriptionDevice), lastError.errorDescriptionDevice.Length);
+                            new ApiWrapper().logMsg(lastError.errorDescriptionDevice);
                             AbortTransaction data = new AbortTransaction();
                             int size = Marshal.SizeOf(data);
                             IntPtr ptr = Marshal.AllocHGlobal(size);
 
                             Marshal.StructureToPtr(data, ptr, false);
                             Api.ndrv_ioctrl(0xCB, ptr, Marshal.SizeOf(data), 0);
+                            Marshal.FreeHGlobal(ptr);
                             return -1;
                         }
                         else
@@ -162,7 +166,7 @@ namespace Lorrerio.NFPDrv
                             // An unknown error takes the same abort-and-return path as a device
                             // error.
                             System.Windows.Forms.MessageBox.Show("Nieznany błąd.");
-                            Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Nieznany błąd."), "Nieznany błąd.".Length);
+                            new ApiWrapper().logMsg("Nieznany błąd.");
                         }
                         AbortTransaction data1 = new AbortTransaction();
                         int size1 = Marshal.SizeOf(data1);
@@ -170,6 +174,7 @@ namespace Lorrerio.NFPDrv
 
                         Marshal.StructureToPtr(data1, ptr1, false);
                         Api.ndrv_ioctrl(0xCB, ptr1, Marshal.SizeOf(data1), 0);
+                        Marshal.FreeHGlobal(ptr1);
                         return -1;
                     }
                 }
@@ -366,7 +371,7 @@ namespace Lorrerio.NFPDrv
                         // decides whether another part is fetched. sendingData and dataInProgress
                         // keep the loop going. Every other status ends it.
                         case (byte)EDocument.StatusEnum.sendingData:
-                            Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Status: wysyłanie danych."), "Status: wysyłanie danych.".Length);
+                            new ApiWrapper().logMsg("Status: wysyłanie danych.");
                             // Only sendingData appends data. dataInProgress waits 100 ms and polls
                             // again without adding anything.
                             rawData.Append(data.data);
@@ -374,34 +379,34 @@ namespace Lorrerio.NFPDrv
                             isLoop = true;
                             continue;
                         case (byte)EDocument.StatusEnum.enofData:
-                            Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Status: koniec danych."), "Status: koniec danych.".Length);
+                            new ApiWrapper().logMsg("Status: koniec danych.");
                             isLoop = false;
                             continue;
                         case (byte)EDocument.StatusEnum.noData:
-                            Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Status: brak danych."), "Status: brak danych.".Length);
+                            new ApiWrapper().logMsg("Status: brak danych.");
                             isLoop = false;
                             continue;
                         case (byte)EDocument.StatusEnum.dataInProgress:
-                            Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Status: w trakcie przetwarzania danych."), "Status: w trakcie przetwarzania danych.".Length);
+                            new ApiWrapper().logMsg("Status: w trakcie przetwarzania danych.");
                             data.mode = (byte)EDocument.ModeEnum.getNextPart;
                             isLoop = true;
                             Thread.Sleep(100);
                             continue;
                         case (byte)EDocument.StatusEnum.inavalidParameter:
-                            Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Status: niepoprawne parametry."), "Status: niepoprawne parametry.".Length);
+                            new ApiWrapper().logMsg("Status: niepoprawne parametry.");
                             data.mode = (byte)EDocument.ModeEnum.getNextPart;
                             isLoop = false;
                             continue;
                         case (byte)EDocument.StatusEnum.invalidState:
-                            Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Status: błąd, nie można rozpocząć nowego generowania, najpierw musi zakończyć się poprzednie."), "Status: błąd, nie można rozpocząć nowego generowania, najpierw musi zakończyć się poprzednie.".Length);
+                            new ApiWrapper().logMsg("Status: błąd, nie można rozpocząć nowego generowania, najpierw musi zakończyć się poprzednie.");
                             isLoop = false;
                             continue;
                         case (byte)EDocument.StatusEnum.error:
-                            Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Status: błąd."), "Status: błąd.".Length);
+                            new ApiWrapper().logMsg("Status: błąd.");
                             isLoop = false;
                             continue;
                         default:
-                            Api.ndrv_log_msg(Marshal.StringToHGlobalAnsi("Status: nieznany."), "Status: nieznany.".Length);
+                            new ApiWrapper().logMsg("Status: nieznany.");
                             isLoop = false;
                             continue;
                     }
@@ -419,6 +424,7 @@ namespace Lorrerio.NFPDrv
                     Api.ndrv_ioctrl(0x20, IntPtr.Zero, 0, 1);
                     Api.ndrv_get_last_error(ptr4);
                     lastError1 = (LastError)Marshal.PtrToStructure(ptr4, typeof(LastError));
+                    Marshal.FreeHGlobal(ptr4);
 
                     // The archive-already-read error is treated as the end of data, not as a
                     // failure. The loop ends and whatever was collected is saved. Any other error
@@ -431,12 +437,14 @@ namespace Lorrerio.NFPDrv
                     }
                     else
                     {
+                        Marshal.FreeHGlobal(ptr1);
                         return -1;
                     }
                 }
 
             }
             while (isLoop);
+            Marshal.FreeHGlobal(ptr1);
 
             // On a normal end, the return value is the result of saving the file. An empty rawData
             // is still passed to the save call.
@@ -3598,7 +3606,11 @@ namespace Lorrerio.NFPDrv
                 packet = (Packet)Marshal.PtrToStructure(ptrPacket, typeof(Packet));
             }
             else
+            {
+                Marshal.FreeHGlobal(ptrPacket);
                 return 0;
+            }
+            Marshal.FreeHGlobal(ptrPacket);
             return 1;
         }
 
@@ -3707,7 +3719,9 @@ namespace Lorrerio.NFPDrv
             IntPtr ptrBuyer = Marshal.AllocHGlobal(sizeOfBuyer);
 
             Marshal.StructureToPtr(ptu, ptrBuyer, false);
-            return Api.ndrv_ioctrl(23, ptrBuyer, Marshal.SizeOf(ptu), 0);
+            int result = Api.ndrv_ioctrl(23, ptrBuyer, Marshal.SizeOf(ptu), 0);
+            Marshal.FreeHGlobal(ptrBuyer);
+            return result;
         }
 
         public int sendBuyerID()
@@ -3718,7 +3732,9 @@ namespace Lorrerio.NFPDrv
             IntPtr ptrBuyer = Marshal.AllocHGlobal(sizeOfBuyer);
 
             Marshal.StructureToPtr(id, ptrBuyer, false);
-            return Api.ndrv_ioctrl(41, ptrBuyer, Marshal.SizeOf(id), 0);
+            int result = Api.ndrv_ioctrl(41, ptrBuyer, Marshal.SizeOf(id), 0);
+            Marshal.FreeHGlobal(ptrBuyer);
+            return result;
         }
 
         public int testCashIn()
@@ -4183,6 +4199,15 @@ namespace Lorrerio.NFPDrv
                 { 38, "Dane aplikacji pamięci fiskalnej" },
                 { 39, "Zmiana aplikacji" },
                 { 40, "Przegląd serwisowy" },
+                { 41, "Tryb ONLINE aktywny" },
+                { 42, "Tryb ONLINE nieaktywny" },
+                { 43, "Klucz publiczny kasy" },
+                { 44, "Certyfikat repozytorium" },
+                { 45, "Odblokowanie sprzedaży" },
+                { 46, "Adres punktu sprzedaży" },
+                { 47, "Parametr ogólny" },
+                { 48, "Nagłówek wydruków" },
+                { 49, "Certyfikat SSL" },
                 { 0x7FFF, "zapis unieważniony(nie zawiera danych)" }
             };
 
@@ -4204,8 +4229,7 @@ namespace Lorrerio.NFPDrv
             {
                 string[] fmd = FM.Split('/');
 
-                // The indexer throws KeyNotFoundException for an ID that is not in the table. This
-                // table has no entries above 40 except 0x7FFF.
+                // The indexer throws KeyNotFoundException for an ID that is not in the table.
                 Output += "JPK_ID = " + fmd[0] + "|docType = " + recordJPKNumber[Convert.ToInt32(fmd[1])];
             }
             return 0;
