@@ -144,7 +144,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(rcp));
             Marshal.StructureToPtr(rcp, data, false);
-            int result = Api.ndrv_ioctrl(200, data, Marshal.SizeOf(rcp), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_START, data, Marshal.SizeOf(rcp), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -157,7 +157,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(rcp));
             Marshal.StructureToPtr(rcp, data, false);
-            int result = Api.ndrv_ioctrl(200, data, Marshal.SizeOf(rcp), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_ONLINE_START, data, Marshal.SizeOf(rcp), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -166,7 +166,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(rcp));
             Marshal.StructureToPtr(rcp, data, false);
-            int result = Api.ndrv_ioctrl(219, data, Marshal.SizeOf(rcp), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_OFFLINE_START, data, Marshal.SizeOf(rcp), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -175,7 +175,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(item));
             Marshal.StructureToPtr(item, data, false);
-            int result = Api.ndrv_ioctrl(201, data, Marshal.SizeOf(item), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_ITEM, data, Marshal.SizeOf(item), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -184,7 +184,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(endReceipt));
             Marshal.StructureToPtr(endReceipt, data, false);
-            int result = Api.ndrv_ioctrl(202, data, Marshal.SizeOf(endReceipt), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_END, data, Marshal.SizeOf(endReceipt), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -193,7 +193,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(endReceipt));
             Marshal.StructureToPtr(endReceipt, data, false);
-            int result = Api.ndrv_ioctrl(211, data, Marshal.SizeOf(endReceipt), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_END1, data, Marshal.SizeOf(endReceipt), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -202,7 +202,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(endReceipt));
             Marshal.StructureToPtr(endReceipt, data, false);
-            int result = Api.ndrv_ioctrl(213, data, Marshal.SizeOf(endReceipt), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_END2, data, Marshal.SizeOf(endReceipt), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -211,7 +211,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(abort));
             Marshal.StructureToPtr(abort, data, false);
-            int result = Api.ndrv_ioctrl(203, data, Marshal.SizeOf(abort), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_ABORT, data, Marshal.SizeOf(abort), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -220,7 +220,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(discount));
             Marshal.StructureToPtr(discount, data, false);
-            int result = Api.ndrv_ioctrl(204, data, Marshal.SizeOf(discount), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_DISCOUNT, data, Marshal.SizeOf(discount), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -229,7 +229,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(discount));
             Marshal.StructureToPtr(discount, data, false);
-            int result = Api.ndrv_ioctrl(205, data, Marshal.SizeOf(discount), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_DISCOUNTPTU, data, Marshal.SizeOf(discount), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -238,7 +238,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(discount));
             Marshal.StructureToPtr(discount, data, false);
-            int result = Api.ndrv_ioctrl(206, data, Marshal.SizeOf(discount), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_DISCOUNTSUB, data, Marshal.SizeOf(discount), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -247,7 +247,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
             Marshal.StructureToPtr(bail, data, false);
-            int result = Api.ndrv_ioctrl(217, data, Marshal.SizeOf(bail), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_BAIL, data, Marshal.SizeOf(bail), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -256,7 +256,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
             Marshal.StructureToPtr(bail, data, false);
-            int result = Api.ndrv_ioctrl(207, data, Marshal.SizeOf(bail), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_BAILIN, data, Marshal.SizeOf(bail), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -265,7 +265,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
             Marshal.StructureToPtr(bail, data, false);
-            int result = Api.ndrv_ioctrl(209, data, Marshal.SizeOf(bail), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_BAILOUT, data, Marshal.SizeOf(bail), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -274,7 +274,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
             Marshal.StructureToPtr(bail, data, false);
-            int result = Api.ndrv_ioctrl(208, data, Marshal.SizeOf(bail), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_BAILINST, data, Marshal.SizeOf(bail), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -283,7 +283,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(bail));
             Marshal.StructureToPtr(bail, data, false);
-            int result = Api.ndrv_ioctrl(210, data, Marshal.SizeOf(bail), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_BAILOUTST, data, Marshal.SizeOf(bail), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -292,7 +292,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(payment));
             Marshal.StructureToPtr(payment, data, false);
-            int result = Api.ndrv_ioctrl(212, data, Marshal.SizeOf(payment), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_PAYMENT, data, Marshal.SizeOf(payment), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -301,7 +301,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(prepayment));
             Marshal.StructureToPtr(prepayment, data, false);
-            int result = Api.ndrv_ioctrl(216, data, Marshal.SizeOf(prepayment), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_PREPAYMENT, data, Marshal.SizeOf(prepayment), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -311,7 +311,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(start));
             Marshal.StructureToPtr(start, data, false);
-            int result = Api.ndrv_ioctrl(300, data, Marshal.SizeOf(start), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_INV_START, data, Marshal.SizeOf(start), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -324,7 +324,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(start));
             Marshal.StructureToPtr(start, data, false);
-            int result = Api.ndrv_ioctrl(300, data, Marshal.SizeOf(start), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_INV_OFFLINE_START, data, Marshal.SizeOf(start), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -333,7 +333,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(start));
             Marshal.StructureToPtr(start, data, false);
-            int result = Api.ndrv_ioctrl(308, data, Marshal.SizeOf(start), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_INV_ONLINE_START, data, Marshal.SizeOf(start), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -342,7 +342,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(item));
             Marshal.StructureToPtr(item, data, false);
-            int result = Api.ndrv_ioctrl(301, data, Marshal.SizeOf(item), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_INV_ITEM, data, Marshal.SizeOf(item), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -351,7 +351,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(options));
             Marshal.StructureToPtr(options, data, false);
-            int result = Api.ndrv_ioctrl(303, data, Marshal.SizeOf(options), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_INV_OPTIONS, data, Marshal.SizeOf(options), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -360,7 +360,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(end));
             Marshal.StructureToPtr(end, data, false);
-            int result = Api.ndrv_ioctrl(302, data, Marshal.SizeOf(end), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_INV_END, data, Marshal.SizeOf(end), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -369,7 +369,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(endReceipt));
             Marshal.StructureToPtr(endReceipt, data, false);
-            int result = Api.ndrv_ioctrl(306, data, Marshal.SizeOf(endReceipt), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_INV_ENDWO, data, Marshal.SizeOf(endReceipt), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -380,7 +380,7 @@ namespace NFPDrv
             Marshal.StructureToPtr(endReceipt, data, false);
             // The last argument is always 0 here, so the flag parameter has no effect on this
             // call.
-            int result = Api.ndrv_ioctrl(307, data, Marshal.SizeOf(endReceipt), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_INV_ENDWO_PAYMENT_METHOD, data, Marshal.SizeOf(endReceipt), 0);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -388,14 +388,14 @@ namespace NFPDrv
         //--------------------Device------------------------------
         public int openDrawer(int flag)
         {
-            return Api.ndrv_ioctrl(400, IntPtr.Zero, 0, flag);
+            return Api.ndrv_ioctrl((int)Api.ID.NDRV_OPEN_DRAVER, IntPtr.Zero, 0, flag);
         }
 
         public int displayControl(DisplayCONTROL display, int flag)
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(display));
             Marshal.StructureToPtr(display, data, false);
-            int result = Api.ndrv_ioctrl(401, data, Marshal.SizeOf(display), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_DISPLAY_STRING, data, Marshal.SizeOf(display), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -405,7 +405,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(cashier));
             Marshal.StructureToPtr(cashier, data, false);
-            int result = Api.ndrv_ioctrl(500, data, Marshal.SizeOf(cashier), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_CASHIER_LOGIN, data, Marshal.SizeOf(cashier), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -414,7 +414,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(cashier));
             Marshal.StructureToPtr(cashier, data, false);
-            int result = Api.ndrv_ioctrl(501, data, Marshal.SizeOf(cashier), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_CASHIER_LOGOFF, data, Marshal.SizeOf(cashier), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -424,7 +424,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(report));
             Marshal.StructureToPtr(report, data, false);
-            int result = Api.ndrv_ioctrl(100, data, Marshal.SizeOf(report), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RUN_DAILY_REPORT, data, Marshal.SizeOf(report), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -433,7 +433,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(report));
             Marshal.StructureToPtr(report, data, false);
-            int result = Api.ndrv_ioctrl(103, data, Marshal.SizeOf(report), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_PERIODIC_REPORT_BY_DATE, data, Marshal.SizeOf(report), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -442,7 +442,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(report));
             Marshal.StructureToPtr(report, data, false);
-            int result = Api.ndrv_ioctrl(104, data, Marshal.SizeOf(report), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_PERIODIC_REPORT_BY_NR, data, Marshal.SizeOf(report), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -452,9 +452,9 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(dle));
             Marshal.StructureToPtr(dle, data, false);
-            Api.ndrv_ioctrl(2, IntPtr.Zero, 0, 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_DLE_REQ, IntPtr.Zero, 0, 0);
             // The length is the struct size, so the driver fills the whole DLEStatus read back.
-            if (Api.ndrv_ioctrl(3, data, Marshal.SizeOf(dle), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_DLE, data, Marshal.SizeOf(dle), 0) == 0)
             {
                 dle = (DLEStatus)Marshal.PtrToStructure(data, typeof(DLEStatus));
                 Marshal.FreeHGlobal(data);
@@ -471,8 +471,8 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(dle2));
             Marshal.StructureToPtr(dle2, data, false);
-            Api.ndrv_ioctrl(30, IntPtr.Zero, 0, 0);
-            if (Api.ndrv_ioctrl(31, data, Marshal.SizeOf(dle2), 0) == 0)
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_DLE2, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_DLE2, data, Marshal.SizeOf(dle2), 0) == 0)
             {
                 dle2 = (DLE2Status)Marshal.PtrToStructure(data, typeof(DLE2Status));
                 Marshal.FreeHGlobal(data);
@@ -486,9 +486,9 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(enq));
             Marshal.StructureToPtr(enq, data, false);
-            Api.ndrv_ioctrl(4, IntPtr.Zero, 0, 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_ENQ_REQ, IntPtr.Zero, 0, 0);
             // As in checkDLE, the length passed is the struct size.
-            if (Api.ndrv_ioctrl(5, data, Marshal.SizeOf(enq), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_ENQ, data, Marshal.SizeOf(enq), 0) == 0)
             {
                 enq = (ENQStatus)Marshal.PtrToStructure(data, typeof(ENQStatus));
                 Marshal.FreeHGlobal(data);
@@ -509,13 +509,13 @@ namespace NFPDrv
             mode.mode = totalizersMode;
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(mode));
             Marshal.StructureToPtr(mode, data, false);
-            Api.ndrv_ioctrl(25, data, Marshal.SizeOf(mode), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_SET_TOTALIZERS_MODE, data, Marshal.SizeOf(mode), 0);
             Marshal.FreeHGlobal(data);
-            Api.ndrv_ioctrl(26, IntPtr.Zero, 0, 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_CURRENT_TRANSACTION_STATUS, IntPtr.Zero, 0, 0);
             // This buffer is allocated but not filled from the caller's status, so on success
             // every field of status comes from what the driver wrote.
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(status));
-            if (Api.ndrv_ioctrl(27, data2, Marshal.SizeOf(status), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_CURRENT_TRANSACTION_STATUS, data2, Marshal.SizeOf(status), 0) == 0)
             {
                 status = (ReadSTATUS)Marshal.PtrToStructure(data2, typeof(ReadSTATUS));
                 Marshal.FreeHGlobal(data2);
@@ -531,9 +531,9 @@ namespace NFPDrv
         /// </summary>
         public int checkStatusP(ref ReadSTATUS status)
         {
-            Api.ndrv_ioctrl(8, IntPtr.Zero, 0, 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_STATUS, IntPtr.Zero, 0, 0);
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(status));
-            if (Api.ndrv_ioctrl(9, data, Marshal.SizeOf(status), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_STATUS, data, Marshal.SizeOf(status), 0) == 0)
             {
                 status = (ReadSTATUS)Marshal.PtrToStructure(data, typeof(ReadSTATUS));
                 Marshal.FreeHGlobal(data);
@@ -549,9 +549,9 @@ namespace NFPDrv
         /// </summary>
         public int readRepositoryInfo(ref RepositoryINFO info)
         {
-            Api.ndrv_ioctrl(20, IntPtr.Zero, 0, 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_REPOSITORY_INFO, IntPtr.Zero, 0, 0);
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
-            if (Api.ndrv_ioctrl(21, data, Marshal.SizeOf(info), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_REPOSITORY_INFO, data, Marshal.SizeOf(info), 0) == 0)
             {
                 info = (RepositoryINFO)Marshal.PtrToStructure(data, typeof(RepositoryINFO));
                 Marshal.FreeHGlobal(data);
@@ -566,7 +566,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(cash));
             Marshal.StructureToPtr(cash, data, false);
-            int result = Api.ndrv_ioctrl(112, data, Marshal.SizeOf(cash), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_CASHIN, data, Marshal.SizeOf(cash), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -575,7 +575,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(cash));
             Marshal.StructureToPtr(cash, data, false);
-            int result = Api.ndrv_ioctrl(113, data, Marshal.SizeOf(cash), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_CASHOUT, data, Marshal.SizeOf(cash), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -585,7 +585,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(printout));
             Marshal.StructureToPtr(printout, data, false);
-            int result = Api.ndrv_ioctrl(600, data, Marshal.SizeOf(printout), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_NONFISCAL_PRINTOUT_OPEN, data, Marshal.SizeOf(printout), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -594,7 +594,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(printout));
             Marshal.StructureToPtr(printout, data, false);
-            int result = Api.ndrv_ioctrl(601, data, Marshal.SizeOf(printout), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_NONFISCAL_PRINTOUT_LINE, data, Marshal.SizeOf(printout), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -603,7 +603,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(printout));
             Marshal.StructureToPtr(printout, data, false);
-            int result = Api.ndrv_ioctrl(602, data, Marshal.SizeOf(printout), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_NONFISCAL_PRINTOUT_CLOSE, data, Marshal.SizeOf(printout), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -612,7 +612,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(end));
             Marshal.StructureToPtr(end, data, false);
-            int result = Api.ndrv_ioctrl(700, data, Marshal.SizeOf(end), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_PRINT_END, data, Marshal.SizeOf(end), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -621,7 +621,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(change));
             Marshal.StructureToPtr(change, data, false);
-            int result = Api.ndrv_ioctrl(111, data, Marshal.SizeOf(change), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_CHANGE_REPORTWITH_PAYMENTS2, data, Marshal.SizeOf(change), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -630,7 +630,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(change));
             Marshal.StructureToPtr(change, data, false);
-            int result = Api.ndrv_ioctrl(102, data, Marshal.SizeOf(change), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_CHANGE_REPORTWITH_PAYMENTS, data, Marshal.SizeOf(change), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -639,7 +639,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(change));
             Marshal.StructureToPtr(change, data, false);
-            int result = Api.ndrv_ioctrl(101, data, Marshal.SizeOf(change), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_CHANGE_REPORTWITHOUT_PAYMENTS, data, Marshal.SizeOf(change), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -649,7 +649,7 @@ namespace NFPDrv
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(report));
             Marshal.StructureToPtr(report, data, false);
             // The last argument is always 0, so the flag parameter does not reach the driver.
-            int result = Api.ndrv_ioctrl(108, data, Marshal.SizeOf(report), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_CASH_STATE, data, Marshal.SizeOf(report), 0);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -658,7 +658,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(printout));
             Marshal.StructureToPtr(printout, data, false);
-            int result = Api.ndrv_ioctrl(109, data, Marshal.SizeOf(printout), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_PRINTOUT_FROM_PM, data, Marshal.SizeOf(printout), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -667,7 +667,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(fiscal));
             Marshal.StructureToPtr(fiscal, data, false);
-            int result = Api.ndrv_ioctrl(105, data, Marshal.SizeOf(fiscal), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_REPORT_OF_ENTRIES_IN_FM_BY_DATE, data, Marshal.SizeOf(fiscal), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -676,7 +676,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(fiscal));
             Marshal.StructureToPtr(fiscal, data, false);
-            int result = Api.ndrv_ioctrl(106, data, Marshal.SizeOf(fiscal), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_REPORT_OF_ENTRIES_IN_FM_BY_NR, data, Marshal.SizeOf(fiscal), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -685,7 +685,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(jpk));
             Marshal.StructureToPtr(jpk, data, false);
-            int result = Api.ndrv_ioctrl(110, data, Marshal.SizeOf(jpk), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_PRINTOUT_DATA_JPK, data, Marshal.SizeOf(jpk), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -694,7 +694,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(receipt));
             Marshal.StructureToPtr(receipt, data, false);
-            int result = Api.ndrv_ioctrl(214, data, Marshal.SizeOf(receipt), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_COMPLETE, data, Marshal.SizeOf(receipt), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -703,7 +703,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(invoice));
             Marshal.StructureToPtr(invoice, data, false);
-            int result = Api.ndrv_ioctrl(304, data, Marshal.SizeOf(invoice), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_INV_COMPLETE, data, Marshal.SizeOf(invoice), flag);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -713,12 +713,12 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(control));
             Marshal.StructureToPtr(control, data, false);
-            int result = Api.ndrv_ioctrl(402, data, Marshal.SizeOf(control), flag);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_ERRORS_CONTROL, data, Marshal.SizeOf(control), flag);
             // Only in modes 2 and 3 is control read back from the same buffer. In other modes the
             // ref argument is never updated.
             if (control.mode == 2 || control.mode == 3)
             {
-                result = Api.ndrv_ioctrl(403, data, Marshal.SizeOf(control), 0);
+                result = Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_ERRORS_CONTROL, data, Marshal.SizeOf(control), 0);
                 // This read-back happens whatever the second call returned, so control can be
                 // overwritten even when result is non-zero.
                 control = (ErrorsControl)Marshal.PtrToStructure(data, typeof(ErrorsControl));
@@ -731,8 +731,8 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(error));
             Marshal.StructureToPtr(error, data, false);
-            Api.ndrv_ioctrl(10, IntPtr.Zero, 0, 0);
-            if (Api.ndrv_ioctrl(11, data, Marshal.SizeOf(error), 0) == 0)
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_LAST_ERROR, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_LAST_ERROR, data, Marshal.SizeOf(error), 0) == 0)
             {
                 error = (ReadERROR)Marshal.PtrToStructure(data, typeof(ReadERROR));
                 Marshal.FreeHGlobal(data);
@@ -747,10 +747,10 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(img));
             Marshal.StructureToPtr(img, data, false);
-            Api.ndrv_ioctrl(33, data, Marshal.SizeOf(img), 0);
-            Api.ndrv_ioctrl(34, data, Marshal.SizeOf(img), 0);
-            Api.ndrv_ioctrl(35, data, Marshal.SizeOf(img), 0);
-            Api.ndrv_ioctrl(36, data, Marshal.SizeOf(img), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_IMG_CLEAR, data, Marshal.SizeOf(img), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_IMG, data, Marshal.SizeOf(img), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_IMG_CRC, data, Marshal.SizeOf(img), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_IMG_CRC, data, Marshal.SizeOf(img), 0);
             // The printer writes the kept image's crc into the buffer, so img is read back from it.
             img = (IMG)Marshal.PtrToStructure(data, typeof(IMG));
             Marshal.FreeHGlobal(data);
@@ -760,7 +760,7 @@ namespace NFPDrv
             check.bmpPath = img.bmpPath;
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(check));
             Marshal.StructureToPtr(check, data2, false);
-            Api.ndrv_ioctrl(37, data2, Marshal.SizeOf(check), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_CALC_IMG_CRC, data2, Marshal.SizeOf(check), 0);
             check = (IMG)Marshal.PtrToStructure(data2, typeof(IMG));
             Marshal.FreeHGlobal(data2);
             // Any crc difference, including one caused by an earlier step failing, returns -1.
@@ -774,7 +774,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            int result = Api.ndrv_ioctrl(38, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_CONFIG_PARAM, data, Marshal.SizeOf(param), 0);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -783,7 +783,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            int result = Api.ndrv_ioctrl(41, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_BUYER_ID, data, Marshal.SizeOf(param), 0);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -793,13 +793,13 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_DEVICE_INFO, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             // The caller's readInfo is copied in so the driver starts from its current field
             // values. It is replaced only when the read returns 0.
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
-            if (Api.ndrv_ioctrl(43, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_DEVICE_INFO_VERSION4, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DeviceFMInfoVersion4)Marshal.PtrToStructure(data2, typeof(DeviceFMInfoVersion4));
                 Marshal.FreeHGlobal(data2);
@@ -813,11 +813,11 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_DEVICE_INFO, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
-            if (Api.ndrv_ioctrl(53, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_GENERAL_DEVICE_INFO, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DeviceGeneralInfo)Marshal.PtrToStructure(data2, typeof(DeviceGeneralInfo));
                 Marshal.FreeHGlobal(data2);
@@ -831,11 +831,11 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_DEVICE_INFO, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
-            if (Api.ndrv_ioctrl(54, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_DETAILED_FOR_FM_INFO, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DetailedForFMInfo)Marshal.PtrToStructure(data2, typeof(DetailedForFMInfo));
                 Marshal.FreeHGlobal(data2);
@@ -849,11 +849,11 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_DEVICE_INFO, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
-            if (Api.ndrv_ioctrl(55, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_DETAILED_ABOUT_POWER, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DetailedAboutPower)Marshal.PtrToStructure(data2, typeof(DetailedAboutPower));
                 Marshal.FreeHGlobal(data2);
@@ -867,11 +867,11 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_DEVICE_INFO, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
-            if (Api.ndrv_ioctrl(56, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_PRINTOUT_STATUS_INFO, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (PrintoutStatusInfo)Marshal.PtrToStructure(data2, typeof(PrintoutStatusInfo));
                 Marshal.FreeHGlobal(data2);
@@ -885,11 +885,11 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_DEVICE_INFO, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
-            if (Api.ndrv_ioctrl(57, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_DRAWER_STATE, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DrawerState)Marshal.PtrToStructure(data2, typeof(DrawerState));
                 Marshal.FreeHGlobal(data2);
@@ -903,11 +903,11 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_DEVICE_INFO, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
-            if (Api.ndrv_ioctrl(58, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_CACHE_INFO, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (CacheInfo)Marshal.PtrToStructure(data2, typeof(CacheInfo));
                 Marshal.FreeHGlobal(data2);
@@ -921,11 +921,11 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_DEVICE_INFO, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
-            if (Api.ndrv_ioctrl(59, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_STATE_OF_GOODS_BASE, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (StateOfGoodsBase)Marshal.PtrToStructure(data2, typeof(StateOfGoodsBase));
                 Marshal.FreeHGlobal(data2);
@@ -939,11 +939,11 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_DEVICE_INFO, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
-            if (Api.ndrv_ioctrl(61, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_DEVICE_INFO_VERSION3, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DeviceFMInfoVersion3)Marshal.PtrToStructure(data2, typeof(DeviceFMInfoVersion3));
                 Marshal.FreeHGlobal(data2);
@@ -957,11 +957,11 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_DEVICE_INFO, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
-            if (Api.ndrv_ioctrl(60, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_DEVICE_INFO_VERSION2, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (DeviceFMInfoVersion2)Marshal.PtrToStructure(data2, typeof(DeviceFMInfoVersion2));
                 Marshal.FreeHGlobal(data2);
@@ -975,11 +975,11 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_DEVICE_INFO, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
-            if (Api.ndrv_ioctrl(62, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_POWER_SUPPLY_INFO, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (PowerSupplyInfo)Marshal.PtrToStructure(data2, typeof(PowerSupplyInfo));
                 Marshal.FreeHGlobal(data2);
@@ -993,11 +993,11 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(42, data, Marshal.SizeOf(info), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_DEVICE_INFO, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data2, false);
-            if (Api.ndrv_ioctrl(64, data2, Marshal.SizeOf(readInfo), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_FISCALIZATION_INFO, data2, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (FiscalizationInfo)Marshal.PtrToStructure(data2, typeof(FiscalizationInfo));
                 Marshal.FreeHGlobal(data2);
@@ -1015,8 +1015,8 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(65, data, Marshal.SizeOf(info), 0);
-            if (Api.ndrv_ioctrl(66, data, Marshal.SizeOf(info), 0) == 0)
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_ASK_SERVER_INFO, data, Marshal.SizeOf(info), 0);
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_SERVER_INFO, data, Marshal.SizeOf(info), 0) == 0)
             {
                 info = (ServerInfo)Marshal.PtrToStructure(data, typeof(ServerInfo));
                 Marshal.FreeHGlobal(data);
@@ -1032,10 +1032,10 @@ namespace NFPDrv
         /// </summary>
         public int readUSBConfig(ref USBConfig readConfig)
         {
-            Api.ndrv_ioctrl(68, IntPtr.Zero, 0, 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_ASK_USB_CONFIG, IntPtr.Zero, 0, 0);
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(readConfig));
             Marshal.StructureToPtr(readConfig, data, false);
-            if (Api.ndrv_ioctrl(69, data, Marshal.SizeOf(readConfig), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_USB_CONFIG, data, Marshal.SizeOf(readConfig), 0) == 0)
             {
                 readConfig = (USBConfig)Marshal.PtrToStructure(data, typeof(USBConfig));
                 Marshal.FreeHGlobal(data);
@@ -1053,7 +1053,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(config));
             Marshal.StructureToPtr(config, data, false);
-            int result = Api.ndrv_ioctrl(67, data, Marshal.SizeOf(config), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_USB_CONFIG, data, Marshal.SizeOf(config), 0);
             Marshal.FreeHGlobal(data);
             if (result == 0)
                 return 0;
@@ -1064,7 +1064,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(currency));
             Marshal.StructureToPtr(currency, data, false);
-            int result = Api.ndrv_ioctrl(70, data, Marshal.SizeOf(currency), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_CHANGE_CURRENCY, data, Marshal.SizeOf(currency), 0);
             Marshal.FreeHGlobal(data);
             if (result == 0)
                 return 0;
@@ -1079,7 +1079,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(currency));
             Marshal.StructureToPtr(currency, data, false);
-            int result = Api.ndrv_ioctrl(76, data, Marshal.SizeOf(currency), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_PRINT_RECOUNT_MODE, data, Marshal.SizeOf(currency), 0);
             Marshal.FreeHGlobal(data);
             if (result == 0)
                 return 0;
@@ -1094,8 +1094,8 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(readInfo));
             Marshal.StructureToPtr(readInfo, data, false);
-            Api.ndrv_ioctrl(73, data, Marshal.SizeOf(readInfo), 0);
-            if (Api.ndrv_ioctrl(74, data, Marshal.SizeOf(readInfo), 0) == 0)
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_ASK_SALE_POSSIBILITY, data, Marshal.SizeOf(readInfo), 0);
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_SALE_POSSIBILITY, data, Marshal.SizeOf(readInfo), 0) == 0)
             {
                 readInfo = (SalePossibility)Marshal.PtrToStructure(data, typeof(SalePossibility));
                 Marshal.FreeHGlobal(data);
@@ -1107,7 +1107,7 @@ namespace NFPDrv
 
         public int displayMenu()
         {
-            if (Api.ndrv_ioctrl(75, IntPtr.Zero, 0, 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_DISPLAY_MENU, IntPtr.Zero, 0, 0) == 0)
                 return 0;
             return -1;
         }
@@ -1116,7 +1116,7 @@ namespace NFPDrv
         {
             IntPtr buffer = Marshal.AllocHGlobal(Marshal.SizeOf(data));
             Marshal.StructureToPtr(data, buffer, false);
-            int result = Api.ndrv_ioctrl(80, buffer, Marshal.SizeOf(data), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_PAPER_EJECTION, buffer, Marshal.SizeOf(data), 0);
             Marshal.FreeHGlobal(buffer);
             if (result == 0)
                 return 0;
@@ -1125,10 +1125,10 @@ namespace NFPDrv
 
         public int readServiceLock(ref ServiceLock info)
         {
-            Api.ndrv_ioctrl(77, IntPtr.Zero, 0, 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_ASK_SERVICE_LOCK, IntPtr.Zero, 0, 0);
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            if (Api.ndrv_ioctrl(78, data, Marshal.SizeOf(info), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_SERVICE_LOCK, data, Marshal.SizeOf(info), 0) == 0)
             {
                 info = (ServiceLock)Marshal.PtrToStructure(data, typeof(ServiceLock));
                 Marshal.FreeHGlobal(data);
@@ -1142,8 +1142,8 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(readStatus));
             Marshal.StructureToPtr(readStatus, data, false);
-            Api.ndrv_ioctrl(71, IntPtr.Zero, 0, 0);
-            if (Api.ndrv_ioctrl(72, data, Marshal.SizeOf(readStatus), 0) == 0)
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_ASK_LAST_ERECEIPT_STATUS, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_LAST_ERECEIPT_STATUS, data, Marshal.SizeOf(readStatus), 0) == 0)
             {
                 readStatus = (EreceiptStatus)Marshal.PtrToStructure(data, typeof(EreceiptStatus));
                 Marshal.FreeHGlobal(data);
@@ -1157,7 +1157,7 @@ namespace NFPDrv
         {
             IntPtr buffer = Marshal.AllocHGlobal(Marshal.SizeOf(data));
             Marshal.StructureToPtr(data, buffer, false);
-            int result = Api.ndrv_ioctrl(79, buffer, Marshal.SizeOf(data), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_DATABASE_CONTROL, buffer, Marshal.SizeOf(data), 0);
             Marshal.FreeHGlobal(buffer);
             if (result == 0)
                 return 0;
@@ -1169,7 +1169,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            int result = Api.ndrv_ioctrl(45, data, Marshal.SizeOf(info), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_SET_START_AND_END_FM_EVENT_NUMBER, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             if (result == 0)
                 return 0;
@@ -1180,7 +1180,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            int result = Api.ndrv_ioctrl(44, data, Marshal.SizeOf(info), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_SET_START_AND_END_FM_EVENT_DATE, data, Marshal.SizeOf(info), 0);
             Marshal.FreeHGlobal(data);
             if (result == 0)
                 return 0;
@@ -1195,8 +1195,8 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(readRecord));
             Marshal.StructureToPtr(readRecord, data, false);
-            Api.ndrv_ioctrl(46, IntPtr.Zero, 0, 0);
-            if (Api.ndrv_ioctrl(47, data, Marshal.SizeOf(readRecord), 0) == 0)
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_FM_EVENT_REQUEST, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_FM_EVENT, data, Marshal.SizeOf(readRecord), 0) == 0)
             {
                 readRecord = (FMReadRecord)Marshal.PtrToStructure(data, typeof(FMReadRecord));
                 Marshal.FreeHGlobal(data);
@@ -1210,8 +1210,8 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(info));
             Marshal.StructureToPtr(info, data, false);
-            Api.ndrv_ioctrl(16, IntPtr.Zero, 0, 0);
-            if (Api.ndrv_ioctrl(17, data, Marshal.SizeOf(info), 0) == 0)
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_PM_INFO, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_PM_INFO, data, Marshal.SizeOf(info), 0) == 0)
             {
                 info = (PM)Marshal.PtrToStructure(data, typeof(PM));
                 Marshal.FreeHGlobal(data);
@@ -1231,9 +1231,9 @@ namespace NFPDrv
             Marshal.StructureToPtr(jpk, data, false);
             IntPtr data2 = Marshal.AllocHGlobal(Marshal.SizeOf(jpkRead));
             Marshal.StructureToPtr(jpkRead, data2, false);
-            Api.ndrv_ioctrl(48, data, Marshal.SizeOf(jpk), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_JPK_DOC_REQUEST, data, Marshal.SizeOf(jpk), 0);
             Marshal.FreeHGlobal(data);
-            if (Api.ndrv_ioctrl(49, data2, Marshal.SizeOf(jpkRead), 0) == 0)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_JPK_DOC, data2, Marshal.SizeOf(jpkRead), 0) == 0)
             {
                 jpkRead = (JPKDocRead)Marshal.PtrToStructure(data2, typeof(JPKDocRead));
                 Marshal.FreeHGlobal(data2);
@@ -1248,7 +1248,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            int result = Api.ndrv_ioctrl(218, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_ERECEIPT, data, Marshal.SizeOf(param), 0);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -1257,7 +1257,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            int result = Api.ndrv_ioctrl(50, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_ERECEIPT_CFG, data, Marshal.SizeOf(param), 0);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -1269,7 +1269,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            int result = Api.ndrv_ioctrl(63, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_EXTENDED_ERECEIPT_CFG, data, Marshal.SizeOf(param), 0);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -1282,8 +1282,8 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            Api.ndrv_ioctrl(51, data, Marshal.SizeOf(param), 0);
-            if (Api.ndrv_ioctrl(52, data, Marshal.SizeOf(param), 0) == 0)
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_ERECEIPT_CFG_REQUEST, data, Marshal.SizeOf(param), 0);
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_ERECEIPT, data, Marshal.SizeOf(param), 0) == 0)
             {
                 param = (EReceiptCfg)Marshal.PtrToStructure(data, typeof(EReceiptCfg));
                 Marshal.FreeHGlobal(data);
@@ -1301,7 +1301,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            int result = Api.ndrv_ioctrl(81, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_SET_SERVER_ADDRESS, data, Marshal.SizeOf(param), 0);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -1310,7 +1310,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            int result = Api.ndrv_ioctrl(82, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_EDOCUMENT_CERT_PROGRAM, data, Marshal.SizeOf(param), 0);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -1319,7 +1319,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            int result = Api.ndrv_ioctrl(83, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_EDOCUMENT_MF_HUB_SETTINGS, data, Marshal.SizeOf(param), 0);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -1328,8 +1328,8 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(settings));
             Marshal.StructureToPtr(settings, data, false);
-            Api.ndrv_ioctrl(84, IntPtr.Zero, 0, 0);
-            if (Api.ndrv_ioctrl(85, data, Marshal.SizeOf(settings), 0) == 0)
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_EDOCUMENT_REQUEST_MF_HUB_SETTINGS, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_EDOCUMENT_READ_MF_HUB_SETTINGS, data, Marshal.SizeOf(settings), 0) == 0)
             {
                 settings = (MfHUBSettings)Marshal.PtrToStructure(data, typeof(MfHUBSettings));
                 Marshal.FreeHGlobal(data);
@@ -1346,10 +1346,10 @@ namespace NFPDrv
             Marshal.StructureToPtr(param, data, false);
             // This setup call sits outside the try block, so an exception thrown by it still
             // reaches the caller.
-            Api.ndrv_ioctrl(86, data, Marshal.SizeOf(param), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_REQUEST_EDOCUMENT_DATA, data, Marshal.SizeOf(param), 0);
             try
             {
-                if (Api.ndrv_ioctrl(87, data, Marshal.SizeOf(param), 0) == 0)
+                if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_EDOCUMENT_DATA, data, Marshal.SizeOf(param), 0) == 0)
                 {
                     param = (EDocument)Marshal.PtrToStructure(data, typeof(EDocument));
                     Marshal.FreeHGlobal(data);
@@ -1372,8 +1372,8 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            Api.ndrv_ioctrl(88, data, Marshal.SizeOf(param), 0);
-            if (Api.ndrv_ioctrl(89, data, Marshal.SizeOf(param), 0) == 0)
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_REQUEST_EDOCUMENT_BASE_INFO, data, Marshal.SizeOf(param), 0);
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_EDOCUMENT_BASE_INFO, data, Marshal.SizeOf(param), 0) == 0)
             {
                 param = (EDocumentBaseInfo)Marshal.PtrToStructure(data, typeof(EDocumentBaseInfo));
                 Marshal.FreeHGlobal(data);
@@ -1391,7 +1391,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            int result = Api.ndrv_ioctrl(90, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_REMOVE_EDOCUMENT_FROM_BASE, data, Marshal.SizeOf(param), 0);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -1400,7 +1400,7 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            int result = Api.ndrv_ioctrl(91, data, Marshal.SizeOf(param), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_SET_EDOCUMENT_VISUALIZATION_PARAMS, data, Marshal.SizeOf(param), 0);
             Marshal.FreeHGlobal(data);
             return result;
         }
@@ -1413,8 +1413,8 @@ namespace NFPDrv
         {
             IntPtr data = Marshal.AllocHGlobal(Marshal.SizeOf(param));
             Marshal.StructureToPtr(param, data, false);
-            Api.ndrv_ioctrl(92, IntPtr.Zero, 0, 0);
-            if (Api.ndrv_ioctrl(93, data, Marshal.SizeOf(param), 0) == 0)
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_REQUEST_EDOCUMENT_VISUALIZATION_PARAMS, IntPtr.Zero, 0, 0);
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_EDOCUMENT_VISUALIZATION_PARAMS, data, Marshal.SizeOf(param), 0) == 0)
             {
                 param = (EDocumentVisualization)Marshal.PtrToStructure(data, typeof(EDocumentVisualization));
                 Marshal.FreeHGlobal(data);

@@ -38,9 +38,9 @@ namespace Lorrerio.NFPDrv
             IntPtr ptrLast = Marshal.AllocHGlobal(sizeOfLast);
 
             Marshal.StructureToPtr(lastError, ptrLast, false);
-            // Runs ioctl 0x20 with flags 1 before reading the last error, so the LastError record
+            // Checks the status before reading the last error, so the LastError record
             // describes the device's current state.
-            Api.ndrv_ioctrl(0x20, IntPtr.Zero, 0, 1);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_CHECK_STATUS, IntPtr.Zero, 0, 1);
             Api.ndrv_get_last_error(ptrLast);
 
             lastError = (LastError)Marshal.PtrToStructure(ptrLast, typeof(LastError));
@@ -87,7 +87,7 @@ namespace Lorrerio.NFPDrv
             IntPtr ptr = Marshal.AllocHGlobal(size);
 
             Marshal.StructureToPtr(data, ptr, false);
-            Api.ndrv_ioctrl(0xCB, ptr, Marshal.SizeOf(data), 0);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_ABORT, ptr, Marshal.SizeOf(data), 0);
             Marshal.FreeHGlobal(ptr);
 
 
@@ -95,7 +95,7 @@ namespace Lorrerio.NFPDrv
         }
 
         /// <summary>
-        /// Polls the device with ioctl 0xD7 until it returns 0, which counts as recovered and gives
+        /// Polls NDRV_COMPLETE_CHECK until it returns 0, which counts as recovered and gives
         /// 0. Paper-out, offline and mechanism errors only show a message and loop again, so the
         /// operator can fix the printer and the document goes on. A device error code or an unknown
         /// error aborts the transaction and returns -1.
@@ -105,7 +105,7 @@ namespace Lorrerio.NFPDrv
             int tmp;
             do
             {
-                tmp = Api.ndrv_ioctrl(0xD7, IntPtr.Zero, 0, 0);
+                tmp = Api.ndrv_ioctrl((int)Api.ID.NDRV_COMPLETE_CHECK, IntPtr.Zero, 0, 0);
 
                 // A zero status is the only way to leave the loop with success. The while
                 // condition below repeats the same test.
@@ -157,7 +157,7 @@ namespace Lorrerio.NFPDrv
                             IntPtr ptr = Marshal.AllocHGlobal(size);
 
                             Marshal.StructureToPtr(data, ptr, false);
-                            Api.ndrv_ioctrl(0xCB, ptr, Marshal.SizeOf(data), 0);
+                            Api.ndrv_ioctrl((int)Api.ID.NDRV_ABORT, ptr, Marshal.SizeOf(data), 0);
                             Marshal.FreeHGlobal(ptr);
                             return -1;
                         }
@@ -173,7 +173,7 @@ namespace Lorrerio.NFPDrv
                         IntPtr ptr1 = Marshal.AllocHGlobal(size1);
 
                         Marshal.StructureToPtr(data1, ptr1, false);
-                        Api.ndrv_ioctrl(0xCB, ptr1, Marshal.SizeOf(data1), 0);
+                        Api.ndrv_ioctrl((int)Api.ID.NDRV_ABORT, ptr1, Marshal.SizeOf(data1), 0);
                         Marshal.FreeHGlobal(ptr1);
                         return -1;
                     }
@@ -357,11 +357,11 @@ namespace Lorrerio.NFPDrv
                 // The request, with the mode the last part set, is copied to unmanaged memory
                 // before each ioctl 86. Both ioctls read the same buffer.
                 Marshal.StructureToPtr(data, ptr1, false);
-                Api.ndrv_ioctrl(86, ptr1, Marshal.SizeOf(data), 0);
+                Api.ndrv_ioctrl((int)Api.ID.NDRV_REQUEST_EDOCUMENT_DATA, ptr1, Marshal.SizeOf(data), 0);
 
                 // Only a zero result from ioctl 87 means the status in the buffer is valid. Any
                 // other result goes to the last-error path below.
-                if (Api.ndrv_ioctrl(87, ptr1, Marshal.SizeOf(data), 0) == 0)
+                if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_EDOCUMENT_DATA, ptr1, Marshal.SizeOf(data), 0) == 0)
                 {
                     data = (EDocument)Marshal.PtrToStructure(ptr1, typeof(EDocument));
 
@@ -421,7 +421,7 @@ namespace Lorrerio.NFPDrv
                     ptr4 = Marshal.AllocHGlobal(size4);
 
                     Marshal.StructureToPtr(lastError1, ptr4, false);
-                    Api.ndrv_ioctrl(0x20, IntPtr.Zero, 0, 1);
+                    Api.ndrv_ioctrl((int)Api.ID.NDRV_CHECK_STATUS, IntPtr.Zero, 0, 1);
                     Api.ndrv_get_last_error(ptr4);
                     lastError1 = (LastError)Marshal.PtrToStructure(ptr4, typeof(LastError));
                     Marshal.FreeHGlobal(ptr4);
@@ -3601,7 +3601,7 @@ namespace Lorrerio.NFPDrv
             IntPtr ptrPacket = Marshal.AllocHGlobal(sizeOfPacket);
 
             Marshal.StructureToPtr(packet, ptrPacket, false);
-            if (Api.ndrv_ioctrl(0x1C, ptrPacket, Marshal.SizeOf(packet), 0) != -1)
+            if (Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_PACKET, ptrPacket, Marshal.SizeOf(packet), 0) != -1)
             {
                 packet = (Packet)Marshal.PtrToStructure(ptrPacket, typeof(Packet));
             }
@@ -3719,7 +3719,7 @@ namespace Lorrerio.NFPDrv
             IntPtr ptrBuyer = Marshal.AllocHGlobal(sizeOfBuyer);
 
             Marshal.StructureToPtr(ptu, ptrBuyer, false);
-            int result = Api.ndrv_ioctrl(23, ptrBuyer, Marshal.SizeOf(ptu), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_SET_PTU, ptrBuyer, Marshal.SizeOf(ptu), 0);
             Marshal.FreeHGlobal(ptrBuyer);
             return result;
         }
@@ -3732,7 +3732,7 @@ namespace Lorrerio.NFPDrv
             IntPtr ptrBuyer = Marshal.AllocHGlobal(sizeOfBuyer);
 
             Marshal.StructureToPtr(id, ptrBuyer, false);
-            int result = Api.ndrv_ioctrl(41, ptrBuyer, Marshal.SizeOf(id), 0);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_BUYER_ID, ptrBuyer, Marshal.SizeOf(id), 0);
             Marshal.FreeHGlobal(ptrBuyer);
             return result;
         }
