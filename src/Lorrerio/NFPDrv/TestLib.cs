@@ -40,7 +40,7 @@ namespace Lorrerio.NFPDrv
             Marshal.StructureToPtr(lastError, ptrLast, false);
             // Checks the status before reading the last error, so the LastError record
             // describes the device's current state.
-            Api.ndrv_ioctrl((int)Api.ID.NDRV_CHECK_STATUS, IntPtr.Zero, 0, 1);
+            Api.ndrv_ioctrl((int)Api.ID.NDRV_CHECK_STATUS, IntPtr.Zero, 0, (int)Api.ID.NFLAGS_CHECK_STATUS);
             Api.ndrv_get_last_error(ptrLast);
 
             lastError = (LastError)Marshal.PtrToStructure(ptrLast, typeof(LastError));
@@ -421,7 +421,7 @@ namespace Lorrerio.NFPDrv
                     ptr4 = Marshal.AllocHGlobal(size4);
 
                     Marshal.StructureToPtr(lastError1, ptr4, false);
-                    Api.ndrv_ioctrl((int)Api.ID.NDRV_CHECK_STATUS, IntPtr.Zero, 0, 1);
+                    Api.ndrv_ioctrl((int)Api.ID.NDRV_CHECK_STATUS, IntPtr.Zero, 0, (int)Api.ID.NFLAGS_CHECK_STATUS);
                     Api.ndrv_get_last_error(ptr4);
                     lastError1 = (LastError)Marshal.PtrToStructure(ptr4, typeof(LastError));
                     Marshal.FreeHGlobal(ptr4);
@@ -654,7 +654,7 @@ namespace Lorrerio.NFPDrv
             // Once the start has failed, no document is open, so check_error only reports and
             // aborts. A failure at the end instead goes through handle_error, which may wait for
             // the printer to recover.
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -699,7 +699,7 @@ namespace Lorrerio.NFPDrv
             eReceipt.data = "10";
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -748,7 +748,7 @@ namespace Lorrerio.NFPDrv
             eReceiptEx.mode = (byte)EReceipt.ModeEnum.sendDocumentOnline;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -794,7 +794,7 @@ namespace Lorrerio.NFPDrv
 
             ApiWrapper apiWrapper = new ApiWrapper();
 
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -898,7 +898,7 @@ namespace Lorrerio.NFPDrv
             pe.end = 0;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -973,7 +973,7 @@ namespace Lorrerio.NFPDrv
             er.payment = 500;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1025,7 +1025,7 @@ namespace Lorrerio.NFPDrv
             er.bonName = "Bon";
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1069,7 +1069,7 @@ namespace Lorrerio.NFPDrv
             AbortTransaction abort = new AbortTransaction();
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1107,7 +1107,7 @@ namespace Lorrerio.NFPDrv
             er.containerIn = 200;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1145,7 +1145,7 @@ namespace Lorrerio.NFPDrv
             er.containerOut = 200;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1184,7 +1184,7 @@ namespace Lorrerio.NFPDrv
             er.containerIn = 300;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1236,7 +1236,7 @@ namespace Lorrerio.NFPDrv
             er.bonName = "Bon";
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1282,7 +1282,7 @@ namespace Lorrerio.NFPDrv
             er.DiscountType = d.discountType;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1343,7 +1343,7 @@ namespace Lorrerio.NFPDrv
             er.cash = 3200;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1408,7 +1408,7 @@ namespace Lorrerio.NFPDrv
             er.cash = 5500;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1457,7 +1457,7 @@ namespace Lorrerio.NFPDrv
             er.cash = 19000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1509,7 +1509,7 @@ namespace Lorrerio.NFPDrv
 
             ApiWrapper apiWrapper = new ApiWrapper();
             apiWrapper.setErrorsControl(ref ec, 0);
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1561,7 +1561,7 @@ namespace Lorrerio.NFPDrv
             er.cash = 100000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1607,7 +1607,7 @@ namespace Lorrerio.NFPDrv
             er.cash = 100000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1656,7 +1656,7 @@ namespace Lorrerio.NFPDrv
 
             ApiWrapper apiWrapper = new ApiWrapper();
             // Any non-zero result counts as a failure here, not just -1.
-            if (apiWrapper.startReceipt(sr, 4) != 0)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) != 0)
             {
                 check_error();
                 return -1;
@@ -1736,7 +1736,7 @@ namespace Lorrerio.NFPDrv
             er.cash = 6400;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1788,7 +1788,7 @@ namespace Lorrerio.NFPDrv
             er.value = 500;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1825,7 +1825,7 @@ namespace Lorrerio.NFPDrv
             er.value = 0;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1865,7 +1865,7 @@ namespace Lorrerio.NFPDrv
             er.value = 0;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1898,7 +1898,7 @@ namespace Lorrerio.NFPDrv
             er.value = 0;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1935,7 +1935,7 @@ namespace Lorrerio.NFPDrv
             er.value = 0;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -1995,7 +1995,7 @@ namespace Lorrerio.NFPDrv
             er.value = 500;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2056,7 +2056,7 @@ namespace Lorrerio.NFPDrv
             endI.discountValue = 0;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2121,7 +2121,7 @@ namespace Lorrerio.NFPDrv
             er.value = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2181,7 +2181,7 @@ namespace Lorrerio.NFPDrv
             er.value = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2241,7 +2241,7 @@ namespace Lorrerio.NFPDrv
             er.value = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2301,7 +2301,7 @@ namespace Lorrerio.NFPDrv
             er.value = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2361,7 +2361,7 @@ namespace Lorrerio.NFPDrv
             er.value = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2421,7 +2421,7 @@ namespace Lorrerio.NFPDrv
             er.value = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2481,7 +2481,7 @@ namespace Lorrerio.NFPDrv
             er.value = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2541,7 +2541,7 @@ namespace Lorrerio.NFPDrv
             er.value = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2601,7 +2601,7 @@ namespace Lorrerio.NFPDrv
             er.value = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2661,7 +2661,7 @@ namespace Lorrerio.NFPDrv
             er.value = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2723,7 +2723,7 @@ namespace Lorrerio.NFPDrv
             er.value = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2783,7 +2783,7 @@ namespace Lorrerio.NFPDrv
             er.value = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2843,7 +2843,7 @@ namespace Lorrerio.NFPDrv
             er.value = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2916,7 +2916,7 @@ namespace Lorrerio.NFPDrv
             er.bonName = "Bon";
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -2976,7 +2976,7 @@ namespace Lorrerio.NFPDrv
             er.cash = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -3036,7 +3036,7 @@ namespace Lorrerio.NFPDrv
             er.cash = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -3096,7 +3096,7 @@ namespace Lorrerio.NFPDrv
             er.cash = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -3156,7 +3156,7 @@ namespace Lorrerio.NFPDrv
             er.cash = 50000;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startInvoice(startI, 4) == -1)
+            if (apiWrapper.startInvoice(startI, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -3805,7 +3805,7 @@ namespace Lorrerio.NFPDrv
             er.value = 300;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
@@ -3821,8 +3821,8 @@ namespace Lorrerio.NFPDrv
         }
 
         /// <summary>
-        /// Identical to testRCPWithError1, except that the end call passes 2 instead of 0 as its
-        /// second argument. The total of 246 is one less than the item's 247 in both.
+        /// Identical to testRCPWithError1, except that the end call passes NFLAGS_CHECK_LAST_ERROR
+        /// instead of 0 as its flags. The total of 246 is one less than the item's 247 in both.
         /// </summary>
         public int testRCPWithError2()
         {
@@ -3845,14 +3845,14 @@ namespace Lorrerio.NFPDrv
             er.value = 300;
 
             ApiWrapper apiWrapper = new ApiWrapper();
-            if (apiWrapper.startReceipt(sr, 4) == -1)
+            if (apiWrapper.startReceipt(sr, (int)Api.ID.NFLAGS_CASH_CONTROL) == -1)
             {
                 check_error();
                 return -1;
             }
             apiWrapper.addItem(i, 0);
 
-            if (apiWrapper.endWithoutPaymentsMethod(er, 2) == -1)
+            if (apiWrapper.endWithoutPaymentsMethod(er, (int)Api.ID.NFLAGS_CHECK_LAST_ERROR) == -1)
             {
                 if (handle_error() == -1)
                     return -1;
