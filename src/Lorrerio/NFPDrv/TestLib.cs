@@ -34,8 +34,7 @@ namespace Lorrerio.NFPDrv
         static int check_error()
         {
             LastError lastError = new LastError();
-            int sizeOfLast = Marshal.SizeOf(lastError);
-            IntPtr ptrLast = Marshal.AllocHGlobal(sizeOfLast);
+            IntPtr ptrLast = Marshal.AllocHGlobal(Marshal.SizeOf(lastError));
 
             Marshal.StructureToPtr(lastError, ptrLast, false);
             // Checks the status before reading the last error, so the LastError record
@@ -83,8 +82,7 @@ namespace Lorrerio.NFPDrv
             // The abort runs whichever branch matched, so an open receipt or invoice is never left
             // pending after check_error.
             AbortTransaction data = new AbortTransaction();
-            int size = Marshal.SizeOf(data);
-            IntPtr ptr = Marshal.AllocHGlobal(size);
+            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(data));
 
             Marshal.StructureToPtr(data, ptr, false);
             Api.ndrv_ioctrl((int)Api.ID.NDRV_ABORT, ptr, Marshal.SizeOf(data), 0);
@@ -102,22 +100,21 @@ namespace Lorrerio.NFPDrv
         /// </summary>
         static int handle_error()
         {
-            int tmp;
+            int result;
             do
             {
-                tmp = Api.ndrv_ioctrl((int)Api.ID.NDRV_COMPLETE_CHECK, IntPtr.Zero, 0, 0);
+                result = Api.ndrv_ioctrl((int)Api.ID.NDRV_COMPLETE_CHECK, IntPtr.Zero, 0, 0);
 
                 // A zero status is the only way to leave the loop with success. The while
                 // condition below repeats the same test.
-                if (tmp == 0)
+                if (result == 0)
                 {
                     break;
                 }
-                if (tmp != 0)
+                if (result != 0)
                 {
                     LastError lastError = new LastError();
-                    int sizeOfLast = Marshal.SizeOf(lastError);
-                    IntPtr ptrLast = Marshal.AllocHGlobal(sizeOfLast);
+                    IntPtr ptrLast = Marshal.AllocHGlobal(Marshal.SizeOf(lastError));
 
                     Marshal.StructureToPtr(lastError, ptrLast, false);
                     Api.ndrv_get_last_error(ptrLast);
@@ -153,8 +150,7 @@ namespace Lorrerio.NFPDrv
                             System.Windows.Forms.MessageBox.Show(lastError.errorDescriptionDevice);
                             new ApiWrapper().logMsg(lastError.errorDescriptionDevice);
                             AbortTransaction data = new AbortTransaction();
-                            int size = Marshal.SizeOf(data);
-                            IntPtr ptr = Marshal.AllocHGlobal(size);
+                            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(data));
 
                             Marshal.StructureToPtr(data, ptr, false);
                             Api.ndrv_ioctrl((int)Api.ID.NDRV_ABORT, ptr, Marshal.SizeOf(data), 0);
@@ -169,8 +165,7 @@ namespace Lorrerio.NFPDrv
                             new ApiWrapper().logMsg("Nieznany błąd.");
                         }
                         AbortTransaction data1 = new AbortTransaction();
-                        int size1 = Marshal.SizeOf(data1);
-                        IntPtr ptr1 = Marshal.AllocHGlobal(size1);
+                        IntPtr ptr1 = Marshal.AllocHGlobal(Marshal.SizeOf(data1));
 
                         Marshal.StructureToPtr(data1, ptr1, false);
                         Api.ndrv_ioctrl((int)Api.ID.NDRV_ABORT, ptr1, Marshal.SizeOf(data1), 0);
@@ -179,7 +174,7 @@ namespace Lorrerio.NFPDrv
                     }
                 }
                    
-            } while (tmp != 0);
+            } while (result != 0);
 
             return 0;
         }
@@ -349,21 +344,20 @@ namespace Lorrerio.NFPDrv
             StringBuilder rawData = new StringBuilder();
             bool isLoop = false;
 
-            int size1 = Marshal.SizeOf(data);
-            IntPtr ptr1 = Marshal.AllocHGlobal(size1);
+            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(data));
 
             do
             {
                 // The request, with the mode the last part set, is copied to unmanaged memory
                 // before each ioctl 86. Both ioctls read the same buffer.
-                Marshal.StructureToPtr(data, ptr1, false);
-                Api.ndrv_ioctrl((int)Api.ID.NDRV_REQUEST_EDOCUMENT_DATA, ptr1, Marshal.SizeOf(data), 0);
+                Marshal.StructureToPtr(data, ptr, false);
+                Api.ndrv_ioctrl((int)Api.ID.NDRV_REQUEST_EDOCUMENT_DATA, ptr, Marshal.SizeOf(data), 0);
 
                 // Only a zero result from ioctl 87 means the status in the buffer is valid. Any
                 // other result goes to the last-error path below.
-                if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_EDOCUMENT_DATA, ptr1, Marshal.SizeOf(data), 0) == 0)
+                if (Api.ndrv_ioctrl((int)Api.ID.NDRV_READ_EDOCUMENT_DATA, ptr, Marshal.SizeOf(data), 0) == 0)
                 {
-                    data = (EDocument)Marshal.PtrToStructure(ptr1, typeof(EDocument));
+                    data = (EDocument)Marshal.PtrToStructure(ptr, typeof(EDocument));
 
                     switch (data.status)
                     {
@@ -413,23 +407,19 @@ namespace Lorrerio.NFPDrv
                 }
                 else
                 {
-                    IntPtr ptr4;
-
                     LastError lastError = new LastError();
-                    LastError lastError1 = lastError;
-                    int size4 = Marshal.SizeOf(lastError1);
-                    ptr4 = Marshal.AllocHGlobal(size4);
+                    IntPtr ptrLast = Marshal.AllocHGlobal(Marshal.SizeOf(lastError));
 
-                    Marshal.StructureToPtr(lastError1, ptr4, false);
+                    Marshal.StructureToPtr(lastError, ptrLast, false);
                     Api.ndrv_ioctrl((int)Api.ID.NDRV_CHECK_STATUS, IntPtr.Zero, 0, (int)Api.ID.NFLAGS_CHECK_STATUS);
-                    Api.ndrv_get_last_error(ptr4);
-                    lastError1 = (LastError)Marshal.PtrToStructure(ptr4, typeof(LastError));
-                    Marshal.FreeHGlobal(ptr4);
+                    Api.ndrv_get_last_error(ptrLast);
+                    lastError = (LastError)Marshal.PtrToStructure(ptrLast, typeof(LastError));
+                    Marshal.FreeHGlobal(ptrLast);
 
                     // The archive-already-read error is treated as the end of data, not as a
                     // failure. The loop ends and whatever was collected is saved. Any other error
                     // returns -1 without saving.
-                    if (lastError1.errorCodeFromDevice == (int)LastError.ErrorFromDeviceEnum.archiveFromEndTransAlreadyRead)
+                    if (lastError.errorCodeFromDevice == (int)LastError.ErrorFromDeviceEnum.archiveFromEndTransAlreadyRead)
                     {
                         data.mode = (byte)EDocument.ModeEnum.getProtocolHeader;
                         isLoop = false;
@@ -437,14 +427,14 @@ namespace Lorrerio.NFPDrv
                     }
                     else
                     {
-                        Marshal.FreeHGlobal(ptr1);
+                        Marshal.FreeHGlobal(ptr);
                         return -1;
                     }
                 }
 
             }
             while (isLoop);
-            Marshal.FreeHGlobal(ptr1);
+            Marshal.FreeHGlobal(ptr);
 
             // On a normal end, the return value is the result of saving the file. An empty rawData
             // is still passed to the save call.
@@ -3180,7 +3170,6 @@ namespace Lorrerio.NFPDrv
             DailyReport r = new DailyReport();
             r.cashier = "ALA";
             r.cashNumber = "1234";
-            DateTime now = DateTime.Now;
             r.year = DateTime.Now.ToString("yy");
             r.month = DateTime.Now.ToString("MM");
             r.day = DateTime.Now.ToString("dd");
@@ -3597,8 +3586,7 @@ namespace Lorrerio.NFPDrv
             packet.isCrc = (byte)Packet.FlagIsCRC.crcEnabled;
             packet.packetSend = " 0;0?l";
 
-            int sizeOfPacket = Marshal.SizeOf(packet);
-            IntPtr ptrPacket = Marshal.AllocHGlobal(sizeOfPacket);
+            IntPtr ptrPacket = Marshal.AllocHGlobal(Marshal.SizeOf(packet));
 
             Marshal.StructureToPtr(packet, ptrPacket, false);
             if (Api.ndrv_ioctrl((int)Api.ID.NDRV_SEND_PACKET, ptrPacket, Marshal.SizeOf(packet), 0) != -1)
@@ -3715,12 +3703,11 @@ namespace Lorrerio.NFPDrv
             ptu.cashier = "Adam";
             ptu.cashNumber = "K01";
 
-            int sizeOfBuyer = Marshal.SizeOf(ptu);
-            IntPtr ptrBuyer = Marshal.AllocHGlobal(sizeOfBuyer);
+            IntPtr ptrPTU = Marshal.AllocHGlobal(Marshal.SizeOf(ptu));
 
-            Marshal.StructureToPtr(ptu, ptrBuyer, false);
-            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_SET_PTU, ptrBuyer, Marshal.SizeOf(ptu), 0);
-            Marshal.FreeHGlobal(ptrBuyer);
+            Marshal.StructureToPtr(ptu, ptrPTU, false);
+            int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_SET_PTU, ptrPTU, Marshal.SizeOf(ptu), 0);
+            Marshal.FreeHGlobal(ptrPTU);
             return result;
         }
 
@@ -3728,8 +3715,7 @@ namespace Lorrerio.NFPDrv
         {
             BuyerID id = new BuyerID();
             id.id = "123-123-12-12";
-            int sizeOfBuyer = Marshal.SizeOf(id);
-            IntPtr ptrBuyer = Marshal.AllocHGlobal(sizeOfBuyer);
+            IntPtr ptrBuyer = Marshal.AllocHGlobal(Marshal.SizeOf(id));
 
             Marshal.StructureToPtr(id, ptrBuyer, false);
             int result = Api.ndrv_ioctrl((int)Api.ID.NDRV_RCP_BUYER_ID, ptrBuyer, Marshal.SizeOf(id), 0);
@@ -4123,7 +4109,6 @@ namespace Lorrerio.NFPDrv
             };
 
 
-            string Output;
             var FMData = new List<string>();
             for (int i = FMRec.startNumber - 1; i < FMRec.endNumber; i++)
             {
@@ -4140,13 +4125,13 @@ namespace Lorrerio.NFPDrv
 
             }
 
-            Output = "";
+            string Output = "";
             foreach(var FM in FMData)
             {
                 string[] fmd = FM.Split('/');
-                string Descritpion;
+                string description;
                 // An ID missing from the table gets fallback text instead of an exception.
-                Output += "JPK_ID = " + fmd[0] + "|docType = " + (!recordJPKNumber.TryGetValue(Convert.ToInt32(fmd[1]), out Descritpion) ? "Brak określonego klucza!" : Descritpion);
+                Output += "JPK_ID = " + fmd[0] + "|docType = " + (!recordJPKNumber.TryGetValue(Convert.ToInt32(fmd[1]), out description) ? "Brak określonego klucza!" : description);
             }
 
 
@@ -4213,7 +4198,6 @@ namespace Lorrerio.NFPDrv
 
 
             var FMData = new List<string>();
-            string Output;
             do
             {
                 FMRRec = new FMReadRecord();
@@ -4224,7 +4208,7 @@ namespace Lorrerio.NFPDrv
             // Removes the terminating record with number 0, which the do-while always adds last. A
             // range with no records leaves the list empty.
             FMData.RemoveAt(FMData.Count - 1);
-            Output = "";
+            string Output = "";
             foreach (var FM in FMData)
             {
                 string[] fmd = FM.Split('/');
@@ -4291,8 +4275,7 @@ namespace Lorrerio.NFPDrv
                 { (int)JPKDocRequest.DocTypeEnum.ignored, "Ignorowany" }
             };
 
-            string Output;
-            Output = "";
+            string Output = "";
             foreach (var FM in PMData)
             {
                 string[] fmd = FM.Split('/');
