@@ -3372,38 +3372,38 @@ namespace Lorrerio.NFPDrv
 
         public int changeReportWithPayment()
         {
-            ChangeReport changeWoPay = new ChangeReport();
+            ChangeReport changeWithPay = new ChangeReport();
 
-            changeWoPay.change = "01";
-            changeWoPay.cashier = "003";
-            changeWoPay.cardName1 = "VISA";
-            changeWoPay.cardName2 = "EUROCARD";
-            changeWoPay.cardName3 = "PBK";
-            changeWoPay.chequeName1 = "123-456";
-            changeWoPay.chequeName2 = "789-012";
-            changeWoPay.bonName1 = "Gwiazdkowy";
-            changeWoPay.bonName2 = "Świąteczny";
-            changeWoPay.begin = "19-09-18 06:00";
-            changeWoPay.end = "19-09-18 14:00";
-            changeWoPay.income = 1234500;
-            changeWoPay.cash = 234500;
-            changeWoPay.card1 = 100000;
-            changeWoPay.card2 = 200000;
-            changeWoPay.card3 = 250000;
-            changeWoPay.cheque1 = 1000;
-            changeWoPay.cheque2 = 1500;
-            changeWoPay.bon1 = 10000;
-            changeWoPay.bon2 = 15000;
-            changeWoPay.cashState = 9876500;
-            changeWoPay.containersIn = 6500;
-            changeWoPay.containersOut = 5600;
-            changeWoPay.receiptQuantity = "123";
-            changeWoPay.abortQuantity = "23";
-            changeWoPay.stornoQuantity = "32";
+            changeWithPay.change = "01";
+            changeWithPay.cashier = "003";
+            changeWithPay.cardName1 = "VISA";
+            changeWithPay.cardName2 = "EUROCARD";
+            changeWithPay.cardName3 = "PBK";
+            changeWithPay.chequeName1 = "123-456";
+            changeWithPay.chequeName2 = "789-012";
+            changeWithPay.bonName1 = "Gwiazdkowy";
+            changeWithPay.bonName2 = "Świąteczny";
+            changeWithPay.begin = "19-09-18 06:00";
+            changeWithPay.end = "19-09-18 14:00";
+            changeWithPay.income = 1234500;
+            changeWithPay.cash = 234500;
+            changeWithPay.card1 = 100000;
+            changeWithPay.card2 = 200000;
+            changeWithPay.card3 = 250000;
+            changeWithPay.cheque1 = 1000;
+            changeWithPay.cheque2 = 1500;
+            changeWithPay.bon1 = 10000;
+            changeWithPay.bon2 = 15000;
+            changeWithPay.cashState = 9876500;
+            changeWithPay.containersIn = 6500;
+            changeWithPay.containersOut = 5600;
+            changeWithPay.receiptQuantity = "123";
+            changeWithPay.abortQuantity = "23";
+            changeWithPay.stornoQuantity = "32";
 
             ApiWrapper apiWrapper = new ApiWrapper();
 
-            return apiWrapper.changeReportWithPayments(changeWoPay, 0);
+            return apiWrapper.changeReportWithPayments(changeWithPay, 0);
 
         }
 
